@@ -1,0 +1,247 @@
+using System;
+using System.Threading;
+using System.Collections.Generic;
+
+namespace HARDMonitor.IO.Logger
+{
+    /// <summary>
+    /// Represents the base class for a logger.
+    /// </summary>
+    public abstract class Logger
+    {
+        /// <summary>
+        /// Value writes these numbers; Name writes the member names.
+        /// </summary>
+        public enum Severity
+        {
+            Information     = 1,
+            Warning         = 2,
+            Error           = 3
+        }
+
+        #region Public Properties
+
+        /// <summary>
+        /// Value for the Log levels.
+        /// </summary>
+        public static string Value(Severity sev_type)
+        {
+            return ((int)sev_type).ToString();
+        }
+
+        /// <summary>
+        /// Name for the Log levels.
+        /// </summary>
+        public static string Name(Severity sev_type)
+        {
+            return sev_type.ToString();
+        }
+
+        #endregion
+
+        #region ctor()
+
+        /// <summary>
+        /// Every logger starts its own drain thread. It runs as a background thread so it never
+        /// keeps the service process alive.
+        /// </summary>
+        public Logger()
+        {
+            m_LoggerThread = new Thread(LoggerJob);
+            m_LoggerThread.IsBackground = true;
+            m_LoggerThread.Start();
+        }
+        #endregion
+
+        ~Logger()
+        {
+            m_LoggerThread.Abort();
+        }
+
+        #region thread function for Logger 
+        /// <summary>
+        /// Runs until aborted. GetMsg blocks while the queue is empty, so an idle thread waits
+        /// rather than spins.
+        /// </summary>
+        private void LoggerJob()
+        {
+            do
+            {
+                SaveLog(Buffer.GetMsg());
+            } while (true);
+        }
+        #endregion
+
+        #region Inner Classes
+
+        /// <summary>
+        /// Represents a specific (single) log entry.
+        /// </summary>
+        protected class LoggerRecord
+        {
+            #region Constructor
+
+            public LoggerRecord(string m_level, string m_strClient, string m_strMessage)
+            {
+                this.m_level = m_level;
+                this.m_strClient = m_strClient;
+                this.m_strMessage = m_strMessage;
+            }
+            #endregion
+
+            #region Properties
+            public string Level
+            {
+                get { return m_level; }
+            }
+
+            public string Date
+            {
+                get { return m_dtLogMoment.ToString(); }
+            }
+
+            public string Client
+            {
+                get { return m_strClient; }
+            }
+
+            public string Message
+            {
+                get { return m_strMessage; }
+            }
+            #endregion
+
+            #region Fields
+            /// <summary>
+            /// The timestamp is taken when Log is called, not when the record reaches the file.
+            /// </summary>
+            private readonly DateTime m_dtLogMoment = DateTime.Now;
+            private string m_level;
+            private string m_strClient;
+            private string m_strMessage;
+            #endregion
+        }
+        #endregion Inner Class LoggerRecord
+
+        #region writer reader class for syncronization of logger messages
+        /// <summary>
+        /// Buffer is static, so records from all Logger instances go into one shared queue.
+        /// </summary>
+        private class WriterReader
+        {
+            Queue<LoggerRecord> m_MsgQueue = new Queue<LoggerRecord>();
+
+            internal void AddMsg(LoggerRecord m_LogRecord)
+            {
+                lock (m_MsgQueue)
+                {
+                    m_MsgQueue.Enqueue(m_LogRecord);
+                    // Wakes one thread waiting in GetMsg. Pulse is only legal while holding the
+                    // lock.
+                    Monitor.Pulse(m_MsgQueue);
+                }
+            }
+
+            internal LoggerRecord GetMsg()
+            {
+                LoggerRecord Rcd;
+
+                lock (m_MsgQueue)
+                {
+                    // Loops rather than tests once, so the queue is re-checked after every wake-up
+                    // before Dequeue.
+                    while(Count == 0)
+                    {
+                        Monitor.Wait(m_MsgQueue);
+                    }
+                    Rcd = m_MsgQueue.Dequeue();
+                }
+
+                return Rcd;
+            }
+
+            internal int Count {get{ return m_MsgQueue.Count; }}
+        }
+
+        private static WriterReader Buffer = new WriterReader();
+        #endregion
+
+        #region Protected Methods
+
+        /// <summary>
+        /// Saves the log entry.
+        /// </summary>
+        /// <param name="m_Record">An LogerRecord instance representing the Log entry.</param>
+        protected abstract void SaveLog(LoggerRecord m_Record);
+
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// Logs an Exception object resulted in a catch block.
+        /// </summary>
+        /// <param name="m_strClient">The location where the event happened.</param>
+        /// <param name="m_exception">The exception whose message is logged.</param>
+        public void Log(string m_strClient, Exception m_exception, string m_level)
+        {
+            Log(m_strClient, m_exception.Message, m_level);
+        }
+
+        /// <summary>
+        /// Logs a string event.
+        /// </summary>
+        /// <param name="m_strClient">The location where the event happened.</param>
+        /// <param name="m_strMessage">The event message.</param>
+        public void Log(string m_strClient, string m_strMessage, string m_level)
+        {
+            // Only enqueues. The file write happens later on the logger thread, so callers never
+            // block on disk I/O.
+            LoggerRecord m_rcdTemp = new LoggerRecord(m_level, m_strClient, m_strMessage);
+            Buffer.AddMsg(m_rcdTemp);
+        }
+
+        /// <summary>
+        /// Stops the logging thread.
+        /// </summary>
+        public void Close()
+        {
+            // Records still in the queue when the thread is aborted are not written. Exceptions
+            // from Abort are discarded.
+            if (m_LoggerThread != null)
+            {
+                try
+                {
+                    m_LoggerThread.Abort();
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        /// <summary>
+        /// Resets the stored log data.
+        /// </summary>
+        public abstract void ResetLogRecords();
+        #endregion
+
+        #region Public Properties
+
+        /// <summary>
+        /// Gets or sets the separator for logging.
+        /// </summary>
+        public string Separator
+        {
+            get { return _SEPAPARATOR_; }
+            set { _SEPAPARATOR_ = value; }
+        }
+        #endregion
+
+        #region Private 
+        private string _SEPAPARATOR_ = ", ";
+        private static Thread m_LoggerThread;
+        #endregion
+
+    }
+}
