@@ -1095,8 +1095,8 @@ namespace HARDMonitor.IO
 				// 3 password, 4 authentication protocol. An unknown identifier leaves the table
 				// empty, so Rows[0] throws and null is returned.
 				if (Convert.ToBoolean(dataTable.Rows[0][4]))
-					autPro = AuthenticationProtocol.DCOMandWMI;
-				else autPro = AuthenticationProtocol.None;
+					autPro = AuthenticationProtocol.NTLM;
+				else autPro = AuthenticationProtocol.Kerberos;
 
 				// Decrypt the Password
 				if (!string.IsNullOrEmpty(dataTable.Rows[0][3].ToString()))

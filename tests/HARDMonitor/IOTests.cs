@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Threading;
+using HARDMonitor.IO;
+using HARDMonitor.IO.Logger;
+using Xunit;
+
+namespace Tests.HARDMonitor
+{
+    public class IOTests
+    {
+        [Fact]
+        public void PasswordsRoundTripOnlyWithTheComputersName()
+        {
+            string cipher = Crypter.Encrypt("s3cret", "PC1");
+
+            Assert.NotEqual("s3cret", cipher);
+            Assert.Equal("s3cret", Crypter.Decrypt(cipher, "PC1"));
+            Assert.NotEqual("s3cret", TryDecrypt(cipher, "PC2"));
+        }
+
+        private static string TryDecrypt(string cipher, string key)
+        {
+            try { return Crypter.Decrypt(cipher, key); }
+            catch (Exception) { return null; }
+        }
+
+        [Fact]
+        public void ConfigFileReadsAndRewritesEachSetting()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] {
+                "Connection String = Server=.\\SQL;Initial Catalog=HARDMonitor;Trusted_Connection=True",
+                "Log Interval = 30", "Rescan Interval = 5", "Keep Database Connection = False" });
+            ConfigFile config = new ConfigFile(file);
+
+            Assert.Equal("Server=.\\SQL;Initial Catalog=HARDMonitor;Trusted_Connection=True", config.ConnectionString);
+            Assert.Equal(30, config.LogInterval);
+            Assert.Equal(5, config.RescanInterval);
+            Assert.False(config.KeepDatabaseConnection);
+
+            config.ConnectionString = "Server=.\\OTHER";
+            config.LogInterval = 10;
+            config.RescanInterval = 2;
+            config.KeepDatabaseConnection = true;
+
+            Assert.Equal(new[] { "Connection String = Server=.\\OTHER", "Log Interval = 10", "Rescan Interval = 2", "Keep Database Connection = True" },
+                File.ReadAllLines(file));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ConfigFileGivesDefaultsWhenTheFileIsMissing()
+        {
+            ConfigFile config = new ConfigFile(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt"));
+
+            Assert.Null(config.ConnectionString);
+            Assert.Equal(0, config.LogInterval);
+            Assert.True(config.KeepDatabaseConnection);
+        }
+
+        [Fact]
+        public void SingleLoggerWritesRecordsToErrlogOnItsThread()
+        {
+            string message = "record " + Guid.NewGuid();
+            SingleLogger.singleLogger.Log("Tests", message, Logger.Name(Logger.Severity.Warning));
+
+            Assert.True(WaitForText(SingleLogger.LogFileName, "Warning, ", message));
+        }
+
+        internal static bool WaitForText(string file, params string[] parts)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                string text = File.Exists(file) ? File.ReadAllText(file) : "";
+                if (Array.TrueForAll(parts, text.Contains))
+                    return true;
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+    }
+}
