@@ -117,7 +117,7 @@ namespace HARDMonitor
                     }
 
                     tempLogSettings = m_dbmDatabase.GetLogSettingsArray(computerInformationObject.ComputerIdentificator);
-                    if (tempLogSettings.Length > 0)
+                    if (tempLogSettings != null && tempLogSettings.Length > 0)
                     {
                         monitorSettingsList.Add(new MonitorSettings(computerInformationObject, tempLogSettings));
                     }

@@ -156,6 +156,8 @@ namespace HARDMonitor
 
             if (isConnectionFailure && m_boolBuildUnresolvedRepository && !m_pendingMonitorSettings.Contains(((ConnectorAsyncState)connectorAsyncState).monitorSettings))
                 m_pendingMonitorSettings.Add(((ConnectorAsyncState)connectorAsyncState).monitorSettings);
+            else if (!isConnectionFailure)
+                m_pendingMonitorSettings.Remove(((ConnectorAsyncState)connectorAsyncState).monitorSettings);
         }
 
         private void TryResolve(MonitorSettings monitorSettings)

@@ -100,13 +100,14 @@ namespace System.Data.SqlClient
         {
             if (m_connection == null || m_connection.sqlite == null)
                 throw new InvalidOperationException("ExecuteNonQuery requires an open and available Connection.");
+            List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>(m_parameters.items);
             string text = CommandType == CommandType.StoredProcedure
                 ? TSql.ProcedureBody(m_connection.sqlite, m_commandText)
-                : TSql.RunSpecial(m_connection, m_commandText, m_parameters.items);
+                : TSql.RunSpecial(m_connection, m_commandText, parameters);
             if (text == null)
                 return null;
             SqliteCommand command = new SqliteCommand(TSql.Translate(text), m_connection.sqlite);
-            foreach (KeyValuePair<string, object> parameter in m_parameters.items)
+            foreach (KeyValuePair<string, object> parameter in parameters)
                 command.Parameters.Add(new SqliteParameter(parameter.Key, parameter.Value));
             return command;
         }

@@ -92,7 +92,9 @@ namespace System.Data.SqlClient
                 foreach (KeyValuePair<string, object> parameter in parameters)
                     if (parameter.Key.Equals(argument, StringComparison.OrdinalIgnoreCase))
                         return parameter.Value;
-            return argument.Trim('N').Trim('\'').Replace("''", "'");
+            if (argument.StartsWith("N'"))
+                argument = argument.Substring(1);
+            return argument.StartsWith("'") ? argument.Substring(1, argument.Length - 2).Replace("''", "'") : argument;
         }
 
         private static string Unquote(string name)
@@ -135,6 +137,20 @@ namespace System.Data.SqlClient
                 if (Execute(connection.sqlite, "SELECT name FROM sqlite_master WHERE name = 'sqlite_sequence'") != null)
                     Execute(connection.sqlite, "DELETE FROM sqlite_sequence WHERE name = @p0", Unquote(Regex.Replace(match.Groups[1].Value, @"^\[?dbo\]?\.", "")));
                 return null;
+            }
+
+            // EXEC Procedure @Name = value, ...: the procedure's body with those parameters.
+            match = Regex.Match(text, @"^\s*EXEC(?:UTE)?\s+(?!sp_(?:attach|detach)_db\b)(\S+)(.*)$", Options);
+            if (match.Success)
+            {
+                foreach (Match argument in Regex.Matches(match.Groups[2].Value, @"(@\w+)\s*=\s*('(?:[^']|'')*'|[^,\s]+)"))
+                {
+                    string value = argument.Groups[2].Value;
+                    long number;
+                    parameters.Add(new KeyValuePair<string, object>(argument.Groups[1].Value,
+                        long.TryParse(value, out number) ? (object)number : Value(value, parameters)));
+                }
+                return ProcedureBody(connection.sqlite, match.Groups[1].Value);
             }
 
             if (!Regex.IsMatch(text, @"^\s*(IF\s+db_id|exec\s+sp_(attach|detach)_db)", Options))

@@ -1,0 +1,157 @@
+using System;
+using System.IO;
+using System.Threading;
+using HARDMonitor;
+using HARDMonitor.IO;
+using HARDMonitor.IO.Logger;
+using Xunit;
+
+namespace Tests.HARDMonitor
+{
+    public class ServiceTests
+    {
+        private DatabaseManager m_database
+        {
+            get { return Database.Manager; }
+        }
+
+        private static string WmiFolder(string computer)
+        {
+            return Path.Combine(Environment.GetEnvironmentVariable("WMI_ROOT"), computer);
+        }
+
+        private static void WriteInstance(string computer, string instancePath, string text)
+        {
+            Directory.CreateDirectory(WmiFolder(computer));
+            File.WriteAllText(Path.Combine(WmiFolder(computer), instancePath), text);
+        }
+
+        private void AddComputer(string computer, string instancePath, string formula)
+        {
+            m_database.InsertComputerDataToDatabase(computer, "", "", "", true);
+            m_database.SaveComputerLogSettings(computer, new[] { new LogSettings(new LogSettings.FormulaManager("Free memory", formula, false, "FreeMB"),
+                new[] { new LogSettings.ComponentManager("Memory", instancePath, "FreeMB") }) });
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 150 && !condition(); i++)
+                Thread.Sleep(100);
+            return condition();
+        }
+
+        private static int Rows(string table)
+        {
+            string output = Database.Query("SELECT count(*) FROM [" + table + "]");
+            string[] lines = output.Split('\n');
+            return lines.Length > 1 && lines[0].Trim() == "count(*)" ? int.Parse(lines[1].Trim()) : 0;
+        }
+
+        /// <summary>Stop ends the database connection and the logger's thread; the next test needs both.</summary>
+        private static void Restore()
+        {
+            DatabaseManager.RebuildManager();
+            new FileLogger(SingleLogger.LogFileName);
+        }
+
+        [Fact]
+        public void TicksCollectEachComputersReadingsIntoItsTable()
+        {
+            WriteInstance("tick-a", "Win32_PerfRawData_PerfOS_Memory=@", "AvailableBytes = 536870912\n");
+            WriteInstance("tick-b", "Win32_PerfRawData_PerfOS_Memory=@", "AvailableBytes = 1073741824\n");
+            AddComputer("tick-a", "Win32_PerfRawData_PerfOS_Memory=@", "'AvailableBytes' / 1048576");
+            AddComputer("tick-b", "Win32_PerfRawData_PerfOS_Memory=@", "'AvailableBytes' / 1048576");
+            AddComputer("tick-missing", "Win32_NoSuchClass=@", "'AvailableBytes' / 1048576");
+            WriteInstance("tick-missing", "Other=@", "");
+            Database.Query("EXEC InsertOrGetIDForComputerIdentificator @ComputerIdentificator = 'tick-nosettings'");
+
+            Scheduler scheduler = new Scheduler(300, 0, true, false);
+            scheduler.Start();
+            try
+            {
+                Assert.True(WaitFor(() => Rows("tick-a") >= 2 && Rows("tick-b") >= 2));
+            }
+            finally
+            {
+                scheduler.Stop();
+                Restore();
+            }
+            Assert.Contains("\t512", Database.Query("SELECT CaptureMoment, FreeMB FROM [tick-a]"));
+            Assert.Contains("\t1024", Database.Query("SELECT CaptureMoment, FreeMB FROM [tick-b]"));
+            Assert.Contains(DateTime.Now.ToString("MM/dd/yyyy"), Database.Query("SELECT CaptureMoment FROM [tick-a]"));
+            // A component whose instance can't be read gives 0 and an error log record.
+            Assert.Contains("\t0", Database.Query("SELECT CaptureMoment, FreeMB FROM [tick-missing]"));
+            Assert.True(IOTests.WaitForText(SingleLogger.LogFileName, "Information, ", "Win32_NoSuchClass=@"));
+            // A logging computer without log settings is taken off the log list.
+            Assert.False(m_database.IsInLogList("tick-nosettings"));
+        }
+
+        [Fact]
+        public void RescanJoinsAComputerOnceItAnswers()
+        {
+            // Mono's Ping throws at once for a name it can't resolve, which ends the rescan: only
+            // this computer is left on the log list.
+            foreach (ComputerInformation computer in m_database.GetInformationForCurrentlyLoggingComputers())
+                m_database.DeleteComputerLogSettings(computer.ComputerIdentificator);
+            AddComputer("localhost", "Win32_PerfRawData_PerfOS_Memory=@", "'AvailableBytes' / 1048576");
+            Directory.CreateDirectory(Environment.GetEnvironmentVariable("WMI_ROOT"));
+            if (Directory.Exists(WmiFolder("localhost")))
+                Directory.Delete(WmiFolder("localhost"), true);
+
+            Scheduler scheduler = new Scheduler(300, 700, true, false);
+            scheduler.Start();
+            try
+            {
+                Thread.Sleep(1000);
+                Assert.Equal(0, Rows("localhost"));
+                WriteInstance("localhost", "Win32_PerfRawData_PerfOS_Memory=@", "AvailableBytes = 2097152\n");
+                Assert.True(WaitFor(() => Rows("localhost") >= 2));
+                // Joined once: later rescans add no second collector, so one row a tick.
+                Thread.Sleep(2000);
+                int before = Rows("localhost");
+                Thread.Sleep(1500);
+                Assert.InRange(Rows("localhost") - before, 3, 6);
+            }
+            finally
+            {
+                scheduler.Stop();
+                Restore();
+            }
+        }
+    
+        private static void StartService(params string[] args)
+        {
+            Type type = typeof(Scheduler).Assembly.GetType("HARDMonitor.HARDMonitorService");
+            object service = Activator.CreateInstance(type, true);
+            type.GetMethod("OnStart", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(service, new object[] { args });
+            // The scheduler is built 250 ms after OnStart; OnStop then stops it.
+            Thread.Sleep(1500);
+            type.GetMethod("OnStop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(service, null);
+            Restore();
+        }
+
+        [Fact]
+        public void OnStartSavesItsArgumentsAndAChangedLogIntervalDropsTheLogTablesOnce()
+        {
+            AddComputer("drop-pc", "Win32_PerfRawData_PerfOS_Memory=@", "'AvailableBytes' / 1048576");
+            PropertyValuePairCollection values = new PropertyValuePairCollection();
+            values.Add(new PropertyValuePair("FreeMB", 1));
+            m_database.DataBaseWriter(new CollectedData("drop-pc", DateTime.Now, values));
+            int interval = m_database.configFile.LogInterval + 1;
+
+            StartService(interval.ToString());
+            Assert.Equal(interval, m_database.configFile.LogInterval);
+            Assert.Equal(0, Rows("drop-pc"));
+
+            DatabaseManager.Instance.DataBaseWriter(new CollectedData("drop-pc", DateTime.Now, values));
+            StartService(interval.ToString(), "3");
+            Assert.Equal(3, m_database.configFile.RescanInterval);
+            Assert.Equal(1, Rows("drop-pc"));
+
+            StartService(interval.ToString(), "4", "False");
+            Assert.Equal(4, m_database.configFile.RescanInterval);
+            Assert.False(m_database.configFile.KeepDatabaseConnection);
+            m_database.configFile.KeepDatabaseConnection = true;
+        }
+    }
+}
