@@ -63,8 +63,9 @@ namespace Tests.HARDMonitor
             Assert.Equal(2, m_database.GetComponentManagerForComputerName("log-pc").Length);
             Assert.Contains("'1'", Database.Query("SELECT Formula FROM tblOperationTypes WHERE Description = 'CPU usage'"));
 
-            Assert.True(m_database.LogEntryExists("log-pc", "Memory", settings[1].FormulaManagerObject));
-            Assert.False(m_database.LogEntryExists("log-pc", "Disk", settings[1].FormulaManagerObject));
+            LogSettings.FormulaManager memory = Array.Find(settings, s => s.FormulaManagerObject.Description == "Free memory").FormulaManagerObject;
+            Assert.True(m_database.LogEntryExists("log-pc", "Memory", memory));
+            Assert.False(m_database.LogEntryExists("log-pc", "Disk", memory));
 
             m_database.DeleteComputerLogSettings("log-pc");
             Assert.False(m_database.IsInLogList("log-pc"));

@@ -17,7 +17,7 @@ namespace Tests.HARDMonitor
 
         private static string WmiFolder(string computer)
         {
-            return Path.Combine(Environment.GetEnvironmentVariable("WMI_ROOT"), computer);
+            return Path.Combine(Database.Folder, "wmi", computer);
         }
 
         private static void WriteInstance(string computer, string instancePath, string text)
@@ -47,11 +47,14 @@ namespace Tests.HARDMonitor
             return lines.Length > 1 && lines[0].Trim() == "count(*)" ? int.Parse(lines[1].Trim()) : 0;
         }
 
+        // Kept: a logger's finalizer ends the logging thread.
+        private static Logger s_logger;
+
         /// <summary>Stop ends the database connection and the logger's thread; the next test needs both.</summary>
         private static void Restore()
         {
             DatabaseManager.RebuildManager();
-            new FileLogger(SingleLogger.LogFileName);
+            s_logger = new FileLogger(SingleLogger.LogFileName);
         }
 
         [Fact]
@@ -94,7 +97,7 @@ namespace Tests.HARDMonitor
             foreach (ComputerInformation computer in m_database.GetInformationForCurrentlyLoggingComputers())
                 m_database.DeleteComputerLogSettings(computer.ComputerIdentificator);
             AddComputer("localhost", "Win32_PerfRawData_PerfOS_Memory=@", "'AvailableBytes' / 1048576");
-            Directory.CreateDirectory(Environment.GetEnvironmentVariable("WMI_ROOT"));
+            Directory.CreateDirectory(Path.Combine(Database.Folder, "wmi"));
             if (Directory.Exists(WmiFolder("localhost")))
                 Directory.Delete(WmiFolder("localhost"), true);
 

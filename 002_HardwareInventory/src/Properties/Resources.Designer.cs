@@ -50,6 +50,26 @@ namespace HardwareInventory.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap _378 {
+            get {
+                object obj = ResourceManager.GetObject("_378", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap _42 {
+            get {
+                object obj = ResourceManager.GetObject("_42", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         internal static System.Drawing.Bitmap _76 {
             get {
                 object obj = ResourceManager.GetObject("_76", resourceCulture);
@@ -73,6 +93,16 @@ namespace HardwareInventory.Properties {
         internal static System.Drawing.Bitmap database_list124x24_24_bit {
             get {
                 object obj = ResourceManager.GetObject("database_list124x24_24_bit", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap Folder16x16_24_bit {
+            get {
+                object obj = ResourceManager.GetObject("Folder16x16_24_bit", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
