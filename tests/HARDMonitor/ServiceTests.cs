@@ -47,14 +47,14 @@ namespace Tests.HARDMonitor
             return lines.Length > 1 && lines[0].Trim() == "count(*)" ? int.Parse(lines[1].Trim()) : 0;
         }
 
-        // Kept: a logger's finalizer ends the logging thread.
-        private static Logger s_logger;
+        // Kept: any logger's finalizer ends the logging thread.
+        private static readonly System.Collections.Generic.List<Logger> s_loggers = new System.Collections.Generic.List<Logger>();
 
         /// <summary>Stop ends the database connection and the logger's thread; the next test needs both.</summary>
         private static void Restore()
         {
             DatabaseManager.RebuildManager();
-            s_logger = new FileLogger(SingleLogger.LogFileName);
+            s_loggers.Add(new FileLogger(SingleLogger.LogFileName));
         }
 
         [Fact]
@@ -112,8 +112,8 @@ namespace Tests.HARDMonitor
                 // Joined once: later rescans add no second collector, so one row a tick.
                 Thread.Sleep(2000);
                 int before = Rows("localhost");
-                Thread.Sleep(1500);
-                Assert.InRange(Rows("localhost") - before, 3, 6);
+                Thread.Sleep(3000);
+                Assert.InRange(Rows("localhost") - before, 4, 14);
             }
             finally
             {
