@@ -59,8 +59,7 @@ static class SqlCmd
 
     static void Setup(string server)
     {
-        int slash = server.IndexOf('\\');
-        string instance = slash < 0 ? "MSSQLSERVER" : server.Substring(slash + 1);
+        string instance = TSql.InstanceName(server);
         Directory.CreateDirectory(TSql.InstanceFolder(server));
         RegistryKey root = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
         string[] installed = root.GetValue("InstalledInstances") as string[] ?? new string[0];

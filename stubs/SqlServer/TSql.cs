@@ -23,8 +23,19 @@ namespace System.Data.SqlClient
             string root = Environment.GetEnvironmentVariable("SQLSERVER_ROOT");
             if (string.IsNullOrEmpty(root))
                 root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SqlServer");
+            return Path.Combine(root, InstanceName(server));
+        }
+
+        internal static string InstanceName(string server)
+        {
             int slash = server.IndexOf('\\');
-            return Path.Combine(root, slash < 0 ? "MSSQLSERVER" : server.Substring(slash + 1));
+            return slash < 0 ? "MSSQLSERVER" : server.Substring(slash + 1);
+        }
+
+        /// <summary>[dbo].[Name] or Name is the procedure Name.</summary>
+        private static string ProcedureName(string name)
+        {
+            return Regex.Replace(name, @"^\[?dbo\]?\.|[\[\]]", "");
         }
 
         private static SqliteConnection OpenFile(string file)
@@ -79,7 +90,7 @@ namespace System.Data.SqlClient
 
         internal static string ProcedureBody(SqliteConnection connection, string name)
         {
-            string body = Execute(connection, "SELECT body FROM __procedures WHERE name = @p0", Regex.Replace(name, @"^\[?dbo\]?\.|[\[\]]", "")) as string;
+            string body = Execute(connection, "SELECT body FROM __procedures WHERE name = @p0", ProcedureName(name)) as string;
             if (body == null)
                 throw new InvalidOperationException("Could not find stored procedure '" + name + "'.");
             return body;
@@ -112,7 +123,7 @@ namespace System.Data.SqlClient
             Match match = Regex.Match(text, @"^\s*CREATE\s+PROC(?:EDURE)?\s+((?:\[?dbo\]?\.)?\[?\w+\]?).*?\bAS\b(.*)$", Options);
             if (match.Success)
             {
-                Execute(connection.sqlite, "INSERT OR REPLACE INTO __procedures (name, body) VALUES (@p0, @p1)", Regex.Replace(match.Groups[1].Value, @"^\[?dbo\]?\.|[\[\]]", ""), match.Groups[2].Value.Trim());
+                Execute(connection.sqlite, "INSERT OR REPLACE INTO __procedures (name, body) VALUES (@p0, @p1)", ProcedureName(match.Groups[1].Value), match.Groups[2].Value.Trim());
                 return null;
             }
 
