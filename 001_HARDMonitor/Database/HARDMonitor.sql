@@ -130,7 +130,7 @@ GO
 
 -- Returns the ID of the operation type with this description and formula, adding it when new.
 CREATE PROCEDURE [dbo].[GetOperationTypeIDFromDescription]
-	@Description VARCHAR(255), @Formula VARCHAR(MAX), @IsAverage BIT, @BaseReadColumnName VARCHAR(255)
+	@Description VARCHAR(255), @Formula VARCHAR(MAX), @IsAverage BIT, @BaseReadColumnName VARCHAR(255) = NULL
 AS
 INSERT INTO [dbo].[tblOperationTypes] ([Description], [Formula], [IsAverage], [BaseReadColumnName])
 	SELECT @Description, @Formula, @IsAverage, @BaseReadColumnName

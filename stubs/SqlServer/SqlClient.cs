@@ -100,9 +100,10 @@ namespace System.Data.SqlClient
         {
             if (m_connection == null || m_connection.sqlite == null)
                 throw new InvalidOperationException("ExecuteNonQuery requires an open and available Connection.");
-            List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>(m_parameters.items);
+            // As SqlClient, a parameter whose Value is null is not sent (DBNull.Value is sent as NULL).
+            List<KeyValuePair<string, object>> parameters = m_parameters.items.FindAll(parameter => parameter.Value != null);
             string text = CommandType == CommandType.StoredProcedure
-                ? TSql.ProcedureBody(m_connection.sqlite, m_commandText)
+                ? TSql.ProcedureBody(m_connection.sqlite, m_commandText, parameters)
                 : TSql.RunSpecial(m_connection, m_commandText, parameters);
             if (text == null)
                 return null;

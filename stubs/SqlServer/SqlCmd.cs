@@ -1,6 +1,7 @@
 // Stand-in for SQL Server's sqlcmd and setup, over the SQL Server stand-in:
-//   SqlCmd -S .\SQL -setup                 makes the instance's folder and the registry values
-//                                          SQL Server's setup leaves (Windows authentication)
+//   SqlCmd -S .\SQL -setup [-d DB]         makes the instance's folder and the registry values
+//                                          SQL Server's setup leaves (Windows authentication),
+//                                          and the database DB when it is not there
 //   SqlCmd -S .\SQL -d DB -i script.sql    runs the script's batches (split at GO)
 //   SqlCmd -S .\SQL -d DB -Q "query"       runs one query and prints the rows it gives back
 using System;
@@ -31,7 +32,7 @@ static class SqlCmd
         try
         {
             if (setup)
-                Setup(server);
+                Setup(server, database);
             if (input == null && query == null)
                 return 0;
             string connectionString = String.Format("Server={0};Initial Catalog={1};Trusted_Connection=True;MultipleActiveResultSets=True", server, database);
@@ -57,10 +58,12 @@ static class SqlCmd
         }
     }
 
-    static void Setup(string server)
+    static void Setup(string server, string database)
     {
         string instance = TSql.InstanceName(server);
         Directory.CreateDirectory(TSql.InstanceFolder(server));
+        if (database != null)
+            File.Open(TSql.OwnFile(TSql.InstanceFolder(server), database), FileMode.OpenOrCreate).Close();
         RegistryKey root = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
         string[] installed = root.GetValue("InstalledInstances") as string[] ?? new string[0];
         if (Array.IndexOf(installed, instance) < 0)

@@ -42,7 +42,7 @@ namespace System.Data.SqlClient
         {
             SqliteConnection connection = new SqliteConnection("Data Source=" + file + ";Version=3");
             connection.Open();
-            Execute(connection, "CREATE TABLE IF NOT EXISTS __procedures (name TEXT PRIMARY KEY COLLATE NOCASE, body TEXT)");
+            Execute(connection, "CREATE TABLE IF NOT EXISTS __procedures (name TEXT PRIMARY KEY COLLATE NOCASE, parameters TEXT, body TEXT)");
             return connection;
         }
 
@@ -65,19 +65,19 @@ namespace System.Data.SqlClient
 
         /// <summary>
         /// No catalog is master; an attached name opens its file; another name its own file in
-        /// the instance folder.
+        /// the instance folder, which SqlCmd -setup -d makes.
         /// </summary>
         internal static SqliteConnection OpenDatabase(string instanceFolder, string catalog)
         {
             if (string.IsNullOrEmpty(catalog) || catalog.Equals("master", StringComparison.OrdinalIgnoreCase))
                 return OpenMaster(instanceFolder);
-            string file = AttachedFile(instanceFolder, catalog);
-            if (file != null && !File.Exists(file))
+            string file = AttachedFile(instanceFolder, catalog) ?? OwnFile(instanceFolder, catalog);
+            if (!File.Exists(file))
                 throw new InvalidOperationException("Cannot open database \"" + catalog + "\" requested by the login. The login failed.");
-            return OpenFile(file ?? OwnFile(instanceFolder, catalog));
+            return OpenFile(file);
         }
 
-        private static string OwnFile(string instanceFolder, string catalog)
+        internal static string OwnFile(string instanceFolder, string catalog)
         {
             return Path.Combine(instanceFolder, catalog + ".mdf");
         }
@@ -88,11 +88,25 @@ namespace System.Data.SqlClient
                 return Execute(master, "SELECT filename FROM sysdatabases WHERE name = @p0", catalog) as string;
         }
 
-        internal static string ProcedureBody(SqliteConnection connection, string name)
+        /// <summary>
+        /// The procedure's body; a declared parameter that is left out takes its default, and
+        /// one without a default must be supplied.
+        /// </summary>
+        internal static string ProcedureBody(SqliteConnection connection, string name, List<KeyValuePair<string, object>> parameters)
         {
             string body = Execute(connection, "SELECT body FROM __procedures WHERE name = @p0", ProcedureName(name)) as string;
             if (body == null)
                 throw new InvalidOperationException("Could not find stored procedure '" + name + "'.");
+            string declarations = Convert.ToString(Execute(connection, "SELECT parameters FROM __procedures WHERE name = @p0", ProcedureName(name)));
+            foreach (Match declared in Regex.Matches(declarations, @"(@\w+)[^,=]*(=\s*('(?:[^']|'')*'|[^,\s]+))?"))
+            {
+                string parameter = declared.Groups[1].Value, value = declared.Groups[3].Value;
+                if (parameters.Exists(supplied => supplied.Key.Equals(parameter, StringComparison.OrdinalIgnoreCase)))
+                    continue;
+                if (!declared.Groups[2].Success)
+                    throw new InvalidOperationException("Procedure or function '" + ProcedureName(name) + "' expects parameter '" + parameter + "', which was not supplied.");
+                parameters.Add(new KeyValuePair<string, object>(parameter, value.Equals("NULL", StringComparison.OrdinalIgnoreCase) ? DBNull.Value : Value(value, parameters)));
+            }
             return body;
         }
 
@@ -120,10 +134,10 @@ namespace System.Data.SqlClient
         internal static string RunSpecial(SqlConnection connection, string text, List<KeyValuePair<string, object>> parameters)
         {
             text = Regex.Replace(text, @"^(\s*--[^\n]*\n)*", "");
-            Match match = Regex.Match(text, @"^\s*CREATE\s+PROC(?:EDURE)?\s+((?:\[?dbo\]?\.)?\[?\w+\]?).*?\bAS\b(.*)$", Options);
+            Match match = Regex.Match(text, @"^\s*CREATE\s+PROC(?:EDURE)?\s+((?:\[?dbo\]?\.)?\[?\w+\]?)(.*?)\bAS\b(.*)$", Options);
             if (match.Success)
             {
-                Execute(connection.sqlite, "INSERT OR REPLACE INTO __procedures (name, body) VALUES (@p0, @p1)", ProcedureName(match.Groups[1].Value), match.Groups[2].Value.Trim());
+                Execute(connection.sqlite, "INSERT OR REPLACE INTO __procedures (name, parameters, body) VALUES (@p0, @p1, @p2)", ProcedureName(match.Groups[1].Value), match.Groups[2].Value, match.Groups[3].Value.Trim());
                 return null;
             }
 
@@ -161,7 +175,7 @@ namespace System.Data.SqlClient
                     parameters.Add(new KeyValuePair<string, object>(argument.Groups[1].Value,
                         long.TryParse(value, out number) ? (object)number : Value(value, parameters)));
                 }
-                return ProcedureBody(connection.sqlite, match.Groups[1].Value);
+                return ProcedureBody(connection.sqlite, match.Groups[1].Value, parameters);
             }
 
             if (!Regex.IsMatch(text, @"^\s*(IF\s+db_id|exec\s+sp_(attach|detach)_db)", Options))
@@ -217,7 +231,8 @@ namespace System.Data.SqlClient
 
         /// <summary>
         /// [name] quoting and the [dbo]. prefix, VARCHAR(MAX), and INT IDENTITY(1,1) PRIMARY KEY
-        /// become SQLite's; string literals are left as they are.
+        /// become SQLite's; text columns compare without case, as under SQL Server's default
+        /// collation; string literals are left as they are.
         /// </summary>
         internal static string Translate(string text)
         {
@@ -255,6 +270,7 @@ namespace System.Data.SqlClient
             }
             string sql = Regex.Replace(result.ToString(), @"(""dbo""|\bdbo)\.", "", Options);
             sql = Regex.Replace(sql, @"\(\s*MAX\s*\)", "", Options);
+            sql = Regex.Replace(sql, @"(?<=""\s+)(N?(VAR)?CHAR|TEXT)\b(\s*\(\s*\d+\s*\))?", "$0 COLLATE NOCASE", Options);
             return Regex.Replace(sql, @"\bINT\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)\s+PRIMARY\s+KEY", "INTEGER PRIMARY KEY AUTOINCREMENT", Options);
         }
     }

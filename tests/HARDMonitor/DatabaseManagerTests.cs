@@ -29,6 +29,10 @@ namespace Tests.HARDMonitor
             Assert.Equal("pa55", computer.Password);
             Assert.Equal(AuthenticationProtocol.Kerberos, computer.HandshakeAuthenticationProtocol);
             Assert.DoesNotContain("pa55", Database.Query("SELECT Password FROM tblComputerInformation WHERE ComputerIdentificator = 'crud-pc'"));
+            // Identifiers compare without case, as under SQL Server's default collation.
+            Assert.Equal("WORK", m_database.GetComputerInformation("CRUD-PC").Domain);
+            m_database.InsertComputerDataToDatabase("CRUD-PC", "OTHER", "", "", true);
+            Assert.Contains("\n1\n", Database.Query("SELECT count(*) FROM tblComputerInformation WHERE lower(ComputerIdentificator) = 'crud-pc'"));
 
             m_database.UpdateComputerDataToDatabase("crud-pc", "HOME", "root", "other", true);
             computer = m_database.GetComputerInformation("crud-pc");
@@ -86,10 +90,14 @@ namespace Tests.HARDMonitor
         [Fact]
         public void UnknownPropertyNamesAreNotStoredAsFormulas()
         {
+            m_database.SaveComputerLogSettings("unknown-pc", ExampleLogSettings());
             m_database.SaveComputerLogSettings("unknown-pc", new[] { new LogSettings(new LogSettings.FormulaManager("Unknown", "'NoSuchProperty' * 2", false),
                 new[] { new LogSettings.ComponentManager("X", "Win32_X=@", "X") }) });
 
-            Assert.Contains("\t\t", Database.Query("SELECT Description, Formula, BaseReadColumnName FROM tblOperationTypes WHERE Description = 'Unknown'"));
+            // As on SQL Server, the unsupplied @Formula makes the save fail: nothing is stored.
+            Assert.Contains("(0 rows affected)", Database.Query("SELECT * FROM tblOperationTypes WHERE Description = 'Unknown'"));
+            Assert.Equal(2, m_database.GetLogSettingsArray("unknown-pc").Length);
+            Assert.True(m_database.IsInLogList("UNKNOWN-PC"));
         }
 
         [Fact]
@@ -133,6 +141,7 @@ namespace Tests.HARDMonitor
         {
             Assert.NotNull(Database.Manager);
             Assert.True(DatabaseManager.TryConnect(DatabaseManager.ConnString(Database.Server, "HARDMonitor")));
+            Assert.False(DatabaseManager.TryConnect(DatabaseManager.ConnString(Database.Server, "NoSuchDb")));
             Assert.True(DatabaseManager.TryConnect(DatabaseManager.ConnString(Database.Server)));
             Assert.False(DatabaseManager.TryConnect(DatabaseManager.ConnString(".\\MISSING", "sa", "pw")));
         }
@@ -142,8 +151,8 @@ namespace Tests.HARDMonitor
         {
             string master = DatabaseManager.ConnString(Database.Server);
             string first = Path.Combine(Database.Folder, "first.mdf"), second = Path.Combine(Database.Folder, "second.mdf");
-            Database.Sql("-S", Database.Server, "-d", "first", "-Q", "CREATE TABLE tblFirst ([ID] INT)");
-            Database.Sql("-S", Database.Server, "-d", "second", "-Q", "CREATE TABLE tblSecond ([ID] INT)");
+            Database.Sql("-S", Database.Server, "-setup", "-d", "first", "-Q", "CREATE TABLE tblFirst ([ID] INT)");
+            Database.Sql("-S", Database.Server, "-setup", "-d", "second", "-Q", "CREATE TABLE tblSecond ([ID] INT)");
             File.Copy(Path.Combine(Database.Folder, "sqlserver", "TEST", "first.mdf"), first);
             File.Copy(Path.Combine(Database.Folder, "sqlserver", "TEST", "second.mdf"), second);
 
