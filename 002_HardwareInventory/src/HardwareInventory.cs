@@ -338,7 +338,8 @@ namespace HardwareInventory
         }
         private void HardwareInventory_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Application.Exit();
+            if (e.CloseReason != CloseReason.ApplicationExitCall)
+                Application.Exit();
         }
         private void dg_results_CellClick(object sender, DataGridViewCellEventArgs e)
         {

@@ -227,7 +227,7 @@ namespace HardwareInventory
                         {
                             this.image.Dispose();
                         }
-                        this.image = new Bitmap(Application.StartupPath.ToString() + "\\Invoice\\Invoice" + id.ToString() + billFileType.ToString());
+                        this.image = new Bitmap(Application.StartupPath.ToString() + "/Invoice/Invoice" + id.ToString() + billFileType.ToString());
                         this.pbInvoice.Image = this.image;
                     }
                 }
@@ -329,7 +329,7 @@ namespace HardwareInventory
                 }
                 else
                 {
-                    System.Diagnostics.Process.Start(poza.Trim());
+                    System.Diagnostics.Process.Start(Application.StartupPath.ToString() + poza.Trim());
                 }
             }
             catch { }

@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using global::HardwareInventory;
@@ -32,13 +34,28 @@ namespace Tests.HardwareInventory
             Assert.True(Inventory.Field<Button>(window, "btn_open").Visible);
 
             Inventory.Field<TextBox>(window, "txt_B_contact").Text = "Shop C";
-            // What Browse leaves behind when a document is chosen.
-            Inventory.Field<TextBox>(window, "txt_B_file").Text = Inventory.Document("bill.html", "<html>bill</html>");
-            Inventory.SetField(window, "billFileType", ".html");
-            Inventory.Click(window, "btn_Save");
+            // What Browse leaves behind when a picture is chosen.
+            string picture = Path.Combine(Inventory.Folder, "documents", "bill.png");
+            using (Bitmap bitmap = new Bitmap(4, 4))
+                bitmap.Save(picture, ImageFormat.Png);
+            Inventory.Field<TextBox>(window, "txt_B_file").Text = picture;
+            Inventory.SetField(window, "billFileType", ".png");
 
-            Assert.Equal("Shop C|.html", Inventory.Scalar("SELECT contact || '|' || invoice FROM Invoices WHERE id = 2"));
-            Assert.Equal("<html>bill</html>", File.ReadAllText(Path.Combine(Inventory.Folder, "Invoice", "Invoice2.html")));
+            Assert.Equal("The invoice was saved.", Inventory.Click(window, "btn_Save"));
+            Assert.NotNull(Inventory.Field<PictureBox>(window, "pbInvoice").Image);
+            Assert.Equal("Shop C|.png", Inventory.Scalar("SELECT contact || '|' || invoice FROM Invoices WHERE id = 2"));
+            Assert.Equal(File.ReadAllBytes(picture), File.ReadAllBytes(Path.Combine(Inventory.Folder, "Invoice", "Invoice2.png")));
+
+            // The date saved as the window writes it is still a date to the invoice-date filter.
+            MainWindow main = new MainWindow();
+            main.Show();
+            Application.DoEvents();
+            Inventory.Field<CheckBox>(main, "ckInvoiceDate").Checked = true;
+            Inventory.Field<DateTimePicker>(main, "dt_InvoiceDate").Value = new DateTime(2024, 8, 1);
+            Inventory.Click(main, "btn_search");
+            DataGridView grid = Inventory.Field<DataGridView>(main, "dg_results");
+            Assert.Equal(2, grid.Rows.Count);
+            Assert.Contains("Shop C", new[] { grid["Contact", 0].Value, grid["Contact", 1].Value });
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Data.Odbc;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace Tests.HardwareInventory
@@ -24,7 +25,8 @@ namespace Tests.HardwareInventory
             Directory.CreateDirectory(Path.Combine(Folder, "Warranty"));
             Directory.CreateDirectory(Path.Combine(Folder, "Invoice"));
             Directory.CreateDirectory(Path.Combine(Folder, "documents"));
-            foreach (string statement in File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "hardinfo.sql")).Split(';'))
+            // Statements end at a ';' that ends a line (a trigger's body holds its own).
+            foreach (string statement in Regex.Split(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "hardinfo.sql")), @";\s*$", RegexOptions.Multiline))
                 if (statement.Trim().Length > 0)
                     Execute(statement);
             Execute("INSERT INTO Categories (name) VALUES (?)", "Monitor");
@@ -99,20 +101,23 @@ namespace Tests.HardwareInventory
             window.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, value);
         }
 
-        /// <summary>Clicks the button, answering OK to any message box it shows.</summary>
-        internal static void Click(object window, string button)
+        /// <summary>Clicks the button, answering OK to any message box it shows; gives back the last one's text.</summary>
+        internal static string Click(object window, string button)
         {
-            AnsweringMessageBoxes(() => Field<Button>(window, button).PerformClick());
+            return AnsweringMessageBoxes(() => Field<Button>(window, button).PerformClick());
         }
 
-        internal static void AnsweringMessageBoxes(Action action)
+        internal static string AnsweringMessageBoxes(Action action)
         {
+            string message = null;
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms)
                     if (form.GetType().Name == "MessageBoxForm")
                     {
+                        // Mono's message box keeps its text here.
+                        message = Field<string>(form, "msgbox_text");
                         form.DialogResult = DialogResult.OK;
                         break;
                     }
@@ -121,6 +126,7 @@ namespace Tests.HardwareInventory
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
             Application.DoEvents();
+            return message;
         }
     }
 }

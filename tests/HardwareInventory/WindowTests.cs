@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using MainWindow = global::HardwareInventory.HardwareInventory;
@@ -131,6 +132,24 @@ namespace Tests.HardwareInventory
             Assert.False(File.Exists(Path.Combine(Inventory.Folder, "Warranty", "Warranty1.pdf")));
             Inventory.Click(m_main, "btn_search");
             Assert.Equal(new[] { "Laser" }, Names());
+        }
+
+        [Fact]
+        public void ExitEndsTheProgram()
+        {
+            // Exit closes every open window: here the program is only the window it runs.
+            m_main.Dispose();
+            MainWindow main = null;
+            Thread program = new Thread(() =>
+            {
+                main = new MainWindow();
+                main.Shown += delegate { Inventory.Field<Button>(main, "btnExit").PerformClick(); };
+                Application.Run(main);
+            });
+            program.Start();
+
+            Assert.True(program.Join(60000));
+            Assert.True(main.IsDisposed);
         }
     }
 }
