@@ -126,7 +126,7 @@ namespace HARDMonitor
                 whereAreWeAt++;
             }
 
-            return ++whereAreWeAt;
+            return whereAreWeAt;
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace HARDMonitor
         ///     [2] Domain
         ///     [3] Username
         ///     [4] Password
-        ///     [5] Handharder Authentication Protocol (One of the enumeration's values: AuthenticationProtocol)
+        ///     [5] Handharder Authentication Protocol (the BIT column: True for NTLM, False for Kerberos)
         ///     [6] Unused - 
         /// </param>
         public ComputerInformation(System.Data.DataRow infoTable)

@@ -25,6 +25,7 @@ namespace HARDMonitor
 			// OnStart only starts this timer; the scheduler is built on the timer's thread about
 			// 250 ms later.
 			this.m_timerInitializer = new System.Timers.Timer(250); // an interval of a miliseconds after the OnStart event.
+			this.m_timerInitializer.AutoReset = false; // elapses once, so one scheduler is built
 			this.m_timerInitializer.Elapsed += new System.Timers.ElapsedEventHandler(this.timerInitializer_Elapsed);
 			this.m_timerInitializer.Disposed += new EventHandler(this.timerInitializer_Disposed);
 		}
@@ -38,8 +39,6 @@ namespace HARDMonitor
 			this.m_schedulerService = new Scheduler(this.m_intIntervalSeconds * 1000, this.m_intRescanInterval * 60000,
 				this.m_boolKeepDatabaseConnection, this.m_boolDeleteLogTables);
 			this.m_schedulerService.Start();
-			// Stopped only after Start returns; until then the timer keeps its default auto-reset
-			// and fires again every 250 ms.
 			this.m_timerInitializer.Stop();
 		}
 

@@ -87,7 +87,7 @@ namespace HARDMonitor
 
             if (System.Threading.Monitor.TryEnter(SyncRoot, -1))
             {
-                if (m_tQueue.Count == 0 || isWritingPending)
+                while (m_tQueue.Count == 0)
                 {
                     System.Threading.Monitor.Wait(SyncRoot);        //nothing to dequeue, so wait untill something's available
                     System.Threading.Monitor.PulseAll(SyncRoot);    //Make sure everyone waiting continues

@@ -68,11 +68,35 @@ namespace Tests.HARDMonitor
             Assert.True(WaitForText(SingleLogger.LogFileName, "Warning, ", message));
         }
 
+        [Fact]
+        public void EachLoggerWritesItsOwnRecordsAndClosingOneLeavesTheOther()
+        {
+            string firstFile = Path.GetTempFileName(), secondFile = Path.GetTempFileName();
+            Logger first = new FileLogger(firstFile), second = new FileLogger(secondFile);
+            string[] records = new string[20];
+            for (int i = 0; i < records.Length; i++)
+            {
+                records[i] = "first " + i + Environment.NewLine;
+                first.Log("Tests", records[i].Trim(), Logger.Name(Logger.Severity.Information));
+            }
+            Assert.True(WaitForText(firstFile, records));
+
+            first.Close();
+            second.Log("Tests", "second", Logger.Name(Logger.Severity.Information));
+            Assert.True(WaitForText(secondFile, "second"));
+            Assert.DoesNotContain("first", File.ReadAllText(secondFile));
+            second.Close();
+        }
+
         internal static bool WaitForText(string file, params string[] parts)
         {
             for (int i = 0; i < 100; i++)
             {
-                string text = File.Exists(file) ? File.ReadAllText(file) : "";
+                // Opened sharing write access, so that an append at the same moment is not refused.
+                string text = "";
+                if (File.Exists(file))
+                    using (StreamReader reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                        text = reader.ReadToEnd();
                 if (Array.TrueForAll(parts, text.Contains))
                     return true;
                 Thread.Sleep(100);

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using HARDMonitor;
 using HARDMonitor.IO;
 using HARDMonitor.IO.Logger;
@@ -47,14 +49,15 @@ namespace Tests.HARDMonitor
             return lines.Length > 1 && lines[0].Trim() == "count(*)" ? int.Parse(lines[1].Trim()) : 0;
         }
 
-        // Kept: any logger's finalizer ends the logging thread.
-        private static readonly System.Collections.Generic.List<Logger> s_loggers = new System.Collections.Generic.List<Logger>();
-
-        /// <summary>Stop ends the database connection and the logger's thread; the next test needs both.</summary>
+        /// <summary>Stop ends the database connection and the single logger's thread; the next test needs both.</summary>
         private static void Restore()
         {
             DatabaseManager.RebuildManager();
-            s_loggers.Add(new FileLogger(SingleLogger.LogFileName));
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            Thread thread = new Thread((ThreadStart)Delegate.CreateDelegate(typeof(ThreadStart), SingleLogger.singleLogger, typeof(Logger).GetMethod("LoggerJob", flags)));
+            thread.IsBackground = true;
+            thread.Start();
+            typeof(Logger).GetField("m_LoggerThread", flags).SetValue(SingleLogger.singleLogger, thread);
         }
 
         [Fact]
@@ -122,14 +125,48 @@ namespace Tests.HARDMonitor
             }
         }
     
+        [Fact]
+        public async Task RecordsBufferGivesEachRecordToOneReaderAsSoonAsItIsThere()
+        {
+            SafeBuffer<int> buffer = new SafeBuffer<int>();
+            // Added before the reader comes: taken at once.
+            buffer.Add(1);
+            Task<int> reader = Task.Run(() => buffer.RemoveFirst());
+            Assert.Same(reader, await Task.WhenAny(reader, Task.Delay(2000)));
+            Assert.Equal(1, await reader);
+
+            // Two readers waiting and one record: the other reader waits for the next.
+            Task<int[]> readers = Task.WhenAll(Task.Run(() => buffer.RemoveFirst()), Task.Run(() => buffer.RemoveFirst()));
+            await Task.Delay(300);
+            buffer.Add(2);
+            await Task.Delay(300);
+            // Off this thread: a reader that fails inside leaves the buffer locked.
+            _ = Task.Run(() => buffer.Add(3));
+            Assert.Same(readers, await Task.WhenAny(readers, Task.Delay(2000)));
+            int[] taken = await readers;
+            Assert.Equal(5, taken[0] + taken[1]);
+        }
+
+        [Fact]
+        public void UpdateValuesCountsTheValuesItOverwrote()
+        {
+            PropertyValuePairCollection values = new PropertyValuePairCollection();
+            values.Add(new PropertyValuePair("CPU", 1));
+            values.Add(new PropertyValuePair("FreeMB", 2));
+            CollectedData data = new CollectedData("pc", DateTime.Now, values);
+
+            Assert.Equal(1, data.UpdateValues(new object[] { 10 }));
+            Assert.Equal(2, data.UpdateValues(new object[] { 10, 20, 30 }));
+        }
+
         private static void StartService(params string[] args)
         {
             Type type = typeof(Scheduler).Assembly.GetType("HARDMonitor.HARDMonitorService");
             object service = Activator.CreateInstance(type, true);
-            type.GetMethod("OnStart", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(service, new object[] { args });
+            type.GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { args });
             // The scheduler is built 250 ms after OnStart; OnStop then stops it.
             Thread.Sleep(1500);
-            type.GetMethod("OnStop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(service, null);
+            type.GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
             Restore();
         }
 

@@ -784,12 +784,9 @@ namespace HARDMonitor.IO
 			sqlCommand.Parameters.AddWithValue("@ComponentName", (object)componentName ?? string.Empty);
 			try
 				{
-				// On false the reader is not closed here. With MARS enabled the connection can
-				// still run other commands while it stays open.
-				SqlDataReader reader = sqlCommand.ExecuteReader();
-				if (reader.Read())
+				using (SqlDataReader reader = sqlCommand.ExecuteReader())
 					{
-					reader.Close(); reader.Dispose(); return true;
+					if (reader.Read()) return true;
 					}
 				}
 			finally { sqlCommand.Dispose(); }

@@ -125,7 +125,7 @@ namespace HARDMonitor.IO.Logger
 
         #region writer reader class for syncronization of logger messages
         /// <summary>
-        /// Buffer is static, so records from all Logger instances go into one shared queue.
+        /// Each Logger instance has its own Buffer, drained by its own thread.
         /// </summary>
         private class WriterReader
         {
@@ -163,7 +163,7 @@ namespace HARDMonitor.IO.Logger
             internal int Count {get{ return m_MsgQueue.Count; }}
         }
 
-        private static WriterReader Buffer = new WriterReader();
+        private WriterReader Buffer = new WriterReader();
         #endregion
 
         #region Protected Methods
@@ -240,7 +240,7 @@ namespace HARDMonitor.IO.Logger
 
         #region Private 
         private string _SEPAPARATOR_ = ", ";
-        private static Thread m_LoggerThread;
+        private Thread m_LoggerThread;
         #endregion
 
     }
