@@ -256,6 +256,7 @@ namespace HARDMonitor
             {
                 this.m_timerJobScheduler.Stop();
             }
+            this.UnreachedComputersRescanInterval = 0;
             if (this.m_dbmDatabase != null)
             {
                 this.m_dbmDatabase.CloseDatabaseConnection(true);

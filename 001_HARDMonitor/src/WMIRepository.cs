@@ -170,6 +170,7 @@ namespace HARDMonitor
 
         void pinger_PingCompleted(object sender, System.Net.NetworkInformation.PingCompletedEventArgs e)
         {
+            ((System.Net.NetworkInformation.Ping)sender).Dispose();
             if (e.Reply != null && e.Reply.Status == System.Net.NetworkInformation.IPStatus.Success)
             {
                 AddInterpretorEntry((MonitorSettings)e.UserState);
