@@ -62,6 +62,7 @@ namespace HardwareInventory
                         i++;
                     }
                 }
+                myStreamReader.Close();
             }
             catch
             { }
@@ -403,7 +404,12 @@ namespace HardwareInventory
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                // A row's Save or Delete that fails says why; a header click (row -1) says nothing.
+                if (e.RowIndex >= 0)
+                    MessageBox.Show(ex.Message);
+            }
         }
         private void btn_reset_Click(object sender, EventArgs e)
         {

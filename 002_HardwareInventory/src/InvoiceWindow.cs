@@ -60,7 +60,7 @@ namespace HardwareInventory
             try
             {
                 setFields();
-                string poza_origine = poza.Substring(poza.LastIndexOf('.'));
+                string poza_origine = Path.GetExtension(poza).ToLower();
                 if (poza_origine == ".pdf")
                 {
                     label1.Text = languages[73];
@@ -86,8 +86,12 @@ namespace HardwareInventory
                     {
                         this.image.Dispose();
                     }
-                    this.image = new Bitmap(Application.StartupPath.ToString() + this.poza);
-                    this.pbInvoice.Image = this.image;
+                    try
+                    {
+                        this.image = new Bitmap(Application.StartupPath.ToString() + this.poza);
+                        this.pbInvoice.Image = this.image;
+                    }
+                    catch { }
                 }
                 con = hi.conn;
                 con.ConnectionString = hi.cnn.ToString();
@@ -199,7 +203,9 @@ namespace HardwareInventory
 
                     n_fisier = ora;
                     System.IO.File.Copy(n_fisier, numeFile, true);
-                    string poza_origine = billFileType;
+                    poza = "/Invoice/Invoice" + id + billFileType;
+                    fileTp = billFileType;
+                    string poza_origine = billFileType.ToLower();
                     if (poza_origine == ".pdf")
                     {
                         label1.Text = languages[73];
@@ -246,6 +252,10 @@ namespace HardwareInventory
             {
                 components.Dispose();
             }
+            if (disposing && image != null)
+            {
+                image.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -262,15 +272,15 @@ namespace HardwareInventory
             }
             else
             {
-                if (height / 742 >= width / 535)
+                if (height / 742.0 >= width / 535.0)
                 {
-                    alt = height;
-                    wid = Convert.ToInt32(width * (height / 742));
+                    alt = 742;
+                    wid = Convert.ToInt32(width / (height / 742.0));
                 }
                 else
                 {
-                    wid = width;
-                    alt = Convert.ToInt32(height * (width / 535));
+                    wid = 535;
+                    alt = Convert.ToInt32(height / (width / 535.0));
                 }
             }
 
@@ -278,7 +288,7 @@ namespace HardwareInventory
             ev.Graphics.DrawImage(pbInvoice.Image, m);
         }
 
-        public void Printing()
+        public void Printing(PrinterSettings printerSettings)
         {
             try
             {
@@ -286,6 +296,7 @@ namespace HardwareInventory
                 try
                 {
                     PrintDocument pd = new PrintDocument();
+                    pd.PrinterSettings = printerSettings;
                     pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
                     // Print the document.
                     pd.Print();
@@ -310,7 +321,7 @@ namespace HardwareInventory
 
                 if (result == DialogResult.OK)
                 {
-                    this.Printing();
+                    this.Printing(pd.PrinterSettings);
                 }
             }
             catch { }
@@ -324,7 +335,6 @@ namespace HardwareInventory
                 {
                     string plik = "file:///" + Application.StartupPath.ToString() + poza.Trim();
 
-                    MessageBox.Show(plik);
                     System.Diagnostics.Process.Start(plik);
                 }
                 else

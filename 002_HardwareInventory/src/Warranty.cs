@@ -43,6 +43,7 @@ namespace HardwareInventory
         // An image is shown; a PDF or HTML document is opened with Open instead.
         private void showDocument(string file, string fileType)
         {
+            fileType = fileType.ToLower();
             bool isDocument = fileType == ".pdf" || fileType == ".html" || fileType == ".htm";
             label1.Text = fileType == ".pdf" ? languages[73] : languages[72];
             label1.Visible = isDocument;
@@ -197,6 +198,10 @@ namespace HardwareInventory
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && image != null)
+            {
+                image.Dispose();
             }
             base.Dispose(disposing);
         }

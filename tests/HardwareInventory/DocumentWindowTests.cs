@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
 using global::HardwareInventory;
@@ -46,6 +47,12 @@ namespace Tests.HardwareInventory
             Assert.Equal("Shop C|.png", Inventory.Scalar("SELECT contact || '|' || invoice FROM Invoices WHERE id = 2"));
             Assert.Equal(File.ReadAllBytes(picture), File.ReadAllBytes(Path.Combine(Inventory.Folder, "Invoice", "Invoice2.png")));
 
+            // A PDF whose name is in capitals is still a PDF.
+            Inventory.Field<TextBox>(window, "txt_B_file").Text = Inventory.Document("BILL.PDF", "%PDF-1.4 bill");
+            Inventory.SetField(window, "billFileType", ".PDF");
+            Assert.Equal("The invoice was saved.", Inventory.Click(window, "btn_Save"));
+            Assert.True(Inventory.Field<Button>(window, "btn_open").Visible);
+
             // The date saved as the window writes it is still a date to the invoice-date filter.
             MainWindow main = new MainWindow();
             main.Show();
@@ -56,6 +63,47 @@ namespace Tests.HardwareInventory
             DataGridView grid = Inventory.Field<DataGridView>(main, "dg_results");
             Assert.Equal(2, grid.Rows.Count);
             Assert.Contains("Shop C", new[] { grid["Contact", 0].Value, grid["Contact", 1].Value });
+        }
+
+        [Fact]
+        public void InvoiceWindowShowsItsRecordWhenTheDocumentCantBeShown()
+        {
+            // No document was chosen, or the picture is gone.
+            foreach (string document in new[] { "/Invoice/Invoice1", "/Invoice/Invoice1.png" })
+            {
+                InvoiceWindow window = new InvoiceWindow { id = "1", poza = document };
+                window.Show();
+                Application.DoEvents();
+                Assert.Equal("Shop A", Inventory.Field<TextBox>(window, "txt_B_contact").Text);
+                window.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PrintedInvoicePictureIsScaledDownToFitThePage()
+        {
+            using (Bitmap bitmap = new Bitmap(1070, 1484))
+            {
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                    graphics.Clear(Color.Black);
+                bitmap.Save(Path.Combine(Inventory.Folder, "Invoice", "Invoice1.png"), ImageFormat.Png);
+            }
+            InvoiceWindow window = new InvoiceWindow { id = "1", poza = "/Invoice/Invoice1.png" };
+            window.Show();
+            Application.DoEvents();
+
+            using (Bitmap page = new Bitmap(1200, 1600))
+            using (Graphics graphics = Graphics.FromImage(page))
+            {
+                graphics.Clear(Color.White);
+                Rectangle bounds = new Rectangle(0, 0, 1200, 1600);
+                typeof(InvoiceWindow).GetMethod("pd_PrintPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(window, new object[] { null, new PrintPageEventArgs(graphics, bounds, bounds, null) });
+                // Twice the 535 x 742 page area: printed at half size.
+                Assert.Equal(Color.Black.ToArgb(), page.GetPixel(300, 400).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), page.GetPixel(600, 400).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), page.GetPixel(300, 800).ToArgb());
+            }
         }
 
         [Fact]
