@@ -86,6 +86,8 @@ namespace Tests.HARDMonitor
             Assert.True(WaitForText(secondFile, "second"));
             Assert.DoesNotContain("first", File.ReadAllText(secondFile));
             second.Close();
+            File.Delete(firstFile);
+            File.Delete(secondFile);
         }
 
         internal static bool WaitForText(string file, params string[] parts)
