@@ -233,7 +233,7 @@ namespace HardwareInventory
                         {
                             this.image.Dispose();
                         }
-                        this.image = new Bitmap(Application.StartupPath.ToString() + "/Invoice/Invoice" + id.ToString() + billFileType.ToString());
+                        this.image = new Bitmap(Application.StartupPath.ToString() + poza);
                         this.pbInvoice.Image = this.image;
                     }
                 }
