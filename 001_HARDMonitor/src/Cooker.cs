@@ -29,6 +29,8 @@ namespace HARDMonitor
                     return 1;
                 case '/':
                     return 1;
+                case ':':
+                    return 0;
                 case '(':
                     return -1;
                 default:
@@ -78,7 +80,7 @@ namespace HARDMonitor
                 Stack<char> operatorsStack = new Stack<char>();
                 Stack<double> operandsStack = new Stack<double>();
 
-                foreach (string variable in inputFormula.Split(' '))
+                foreach (string variable in inputFormula.Replace(":", " : ").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     if (legalCharacters.Contains(variable))
                     {

@@ -41,6 +41,8 @@ namespace Tests.HARDMonitor
         [InlineData("( 2 + 3 ) * 4", 20)]
         [InlineData("8 / 2 * 2", 8)]
         [InlineData("8 : 2 * 2", 2)]
+        [InlineData("8 : 2 + 2", 6)]
+        [InlineData("3 + 5 :2", 4)]
         [InlineData("1 - 3", 2)]
         [InlineData("10 / 3", 3.33)]
         public void CookerKeepsPrecedenceParenthesesAndTheColonOperator(string formula, double expected)
