@@ -42,9 +42,8 @@ namespace HARDMonitor
                 throw new System.ArgumentException("the propertyName member of the PropertyValuePair parameter cannot be a null or an empty string.");
             }
 
-            // value is compared with object ==, which is reference identity. Two separately boxed
-            // values of 5 are therefore not equal.
-            return (this.propertyName == propertyValuePairInstance.propertyName && this.value == propertyValuePairInstance.value);
+            // value is compared by value, so two separately boxed values of 5 are equal.
+            return (this.propertyName == propertyValuePairInstance.propertyName && object.Equals(this.value, propertyValuePairInstance.value));
         }
 
         /// <summary>
@@ -66,7 +65,7 @@ namespace HARDMonitor
                 throw new System.ArgumentException("the propertyName member of a PropertyValuePair parameter cannot be a null or an empty string.");
             }
 
-            return (propertyValuePairInstanceOne.propertyName == propertyValuePairInstanceTwo.propertyName && propertyValuePairInstanceOne.value == propertyValuePairInstanceTwo.value);
+            return (propertyValuePairInstanceOne.propertyName == propertyValuePairInstanceTwo.propertyName && object.Equals(propertyValuePairInstanceOne.value, propertyValuePairInstanceTwo.value));
         }
 
         #region Public Members

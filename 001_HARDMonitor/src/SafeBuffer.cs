@@ -87,18 +87,24 @@ namespace HARDMonitor
 
             if (System.Threading.Monitor.TryEnter(SyncRoot, -1))
             {
-                while (m_tQueue.Count == 0)
+                try
                 {
-                    System.Threading.Monitor.Wait(SyncRoot);        //nothing to dequeue, so wait untill something's available
-                    System.Threading.Monitor.PulseAll(SyncRoot);    //Make sure everyone waiting continues
+                    while (m_tQueue.Count == 0)
+                    {
+                        System.Threading.Monitor.Wait(SyncRoot);        //nothing to dequeue, so wait untill something's available
+                        System.Threading.Monitor.PulseAll(SyncRoot);    //Make sure everyone waiting continues
+                    }
+
+                    isWritingPending = false;
+
+                    firstObject = m_tQueue.Dequeue();       //just as it says
+
+                    System.Threading.Monitor.PulseAll(SyncRoot);    //Makes sure that everyone waiting agains starts pooling
                 }
-
-                isWritingPending = false;
-
-                firstObject = m_tQueue.Dequeue();       //just as it says
-
-                System.Threading.Monitor.PulseAll(SyncRoot);    //Makes sure that everyone waiting agains starts pooling
-                System.Threading.Monitor.Exit(SyncRoot);
+                finally
+                {
+                    System.Threading.Monitor.Exit(SyncRoot);
+                }
             }
 
             return firstObject;     //returns the read value

@@ -260,9 +260,11 @@ namespace HARDMonitor
             if (m_computerRepository.Count == 0)
                 throw new Exception("The repository must be first populated using the CreateRepository method.");
 
+            // The job is completed when the last collector still running finishes.
+            int runningCollectors = m_computerRepository.Count;
+
             for (int i = 0; i < m_computerRepository.Count; i++)
             {
-                int collectorIndex = i;
 
                 Collector m_collectorDelegate = null;
                 m_collectorDelegate = new Collector(((WMInterogator)m_computerRepository[i]).CollectData);
@@ -271,9 +273,18 @@ namespace HARDMonitor
                     collectedDataBuffer,
                     delegate(IAsyncResult result)
                     {
-                        m_collectorDelegate.EndInvoke(result);
+                        // A computer that stops answering fails its collection; that is logged, and
+                        // the service goes on.
+                        try
+                        {
+                            m_collectorDelegate.EndInvoke(result);
+                        }
+                        catch (Exception ex)
+                        {
+                            IO.Logger.SingleLogger.singleLogger.Log("HARDMonitor Service Repository", ex.Message, IO.Logger.Logger.Name(IO.Logger.Logger.Severity.Warning));
+                        }
 
-                        if (collectorIndex == m_computerRepository.Count - 1)
+                        if (Interlocked.Decrement(ref runningCollectors) == 0)
                         {
                             if (CollecterJobCompleted != null)
                                 CollecterJobCompleted(this, new EventArgs());

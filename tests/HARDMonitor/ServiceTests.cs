@@ -76,6 +76,11 @@ namespace Tests.HARDMonitor
             try
             {
                 Assert.True(WaitFor(() => Rows("tick-a") >= 2 && Rows("tick-b") >= 2));
+                // A computer that stops answering is logged, and the others are still collected.
+                Directory.Move(WmiFolder("tick-b"), WmiFolder("tick-b") + "-off");
+                Assert.True(IOTests.WaitForText(SingleLogger.LogFileName, "Warning, ", "Service Repository, ", WmiFolder("tick-b")));
+                int rows = Rows("tick-a");
+                Assert.True(WaitFor(() => Rows("tick-a") > rows));
             }
             finally
             {
@@ -138,13 +143,34 @@ namespace Tests.HARDMonitor
             // Two readers waiting and one record: the other reader waits for the next.
             Task<int[]> readers = Task.WhenAll(Task.Run(() => buffer.RemoveFirst()), Task.Run(() => buffer.RemoveFirst()));
             await Task.Delay(300);
+            // Counting wakes the waiting readers, which go on waiting.
+            Assert.Equal(0, buffer.Count);
             buffer.Add(2);
             await Task.Delay(300);
-            // Off this thread: a reader that fails inside leaves the buffer locked.
+            // Off this thread, so that a buffer left locked can't hang the test.
             _ = Task.Run(() => buffer.Add(3));
             Assert.Same(readers, await Task.WhenAny(readers, Task.Delay(2000)));
             int[] taken = await readers;
             Assert.Equal(5, taken[0] + taken[1]);
+
+            // A reader interrupted while it waits leaves the buffer unlocked.
+            Thread interrupted = new Thread(() => { try { buffer.RemoveFirst(); } catch (ThreadInterruptedException) { } });
+            interrupted.Start();
+            await Task.Delay(300);
+            interrupted.Interrupt();
+            interrupted.Join();
+            Task adding = Task.Run(() => buffer.Add(4));
+            Assert.Same(adding, await Task.WhenAny(adding, Task.Delay(2000)));
+        }
+
+        [Fact]
+        public void PairsWithTheSameNameAndAnEqualValueAreEqual()
+        {
+            PropertyValuePair pair = new PropertyValuePair("CPU", 5.0);
+
+            Assert.True(pair.Equals(new PropertyValuePair("CPU", 5.0)));
+            Assert.True(PropertyValuePair.AreEqual(pair, new PropertyValuePair("CPU", 5.0)));
+            Assert.False(PropertyValuePair.AreEqual(pair, new PropertyValuePair("CPU", 6.0)));
         }
 
         [Fact]
