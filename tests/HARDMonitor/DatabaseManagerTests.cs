@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using HARDMonitor;
 using HARDMonitor.IO;
+using HARDMonitor.IO.Logger;
 using Xunit;
 
 namespace Tests.HARDMonitor
@@ -31,8 +32,11 @@ namespace Tests.HARDMonitor
             Assert.DoesNotContain("pa55", Database.Query("SELECT Password FROM tblComputerInformation WHERE ComputerIdentificator = 'crud-pc'"));
             // Identifiers compare without case, as under SQL Server's default collation.
             Assert.Equal("WORK", m_database.GetComputerInformation("CRUD-PC").Domain);
+            SingleLogger.singleLogger.ResetLogRecords();
             m_database.InsertComputerDataToDatabase("CRUD-PC", "OTHER", "", "", true);
             Assert.Contains("\n1\n", Database.Query("SELECT count(*) FROM tblComputerInformation WHERE lower(ComputerIdentificator) = 'crud-pc'"));
+            // The refused insert is logged.
+            Assert.True(IOTests.WaitForText(SingleLogger.LogFileName, "Warning, ", "SQL Manager, ", "constraint"));
 
             m_database.UpdateComputerDataToDatabase("crud-pc", "HOME", "root", "other", true);
             computer = m_database.GetComputerInformation("crud-pc");

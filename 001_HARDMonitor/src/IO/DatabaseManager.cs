@@ -31,6 +31,11 @@ namespace HARDMonitor.IO
 		private static DatabaseManager	m_dbmDatabase;
 
 		/// <summary>
+		/// Serializes RebuildManager calls.
+		/// </summary>
+		private static readonly object	m_objRebuildLock = new object();
+
+		/// <summary>
 		/// Contains the settings loaded from the ConfigFile.
 		/// </summary>
 		public  ConfigFile				configFile;
@@ -802,12 +807,14 @@ namespace HARDMonitor.IO
 		/// </summary>
 		public static void RebuildManager()
 			{
-			// The lock is taken on the instance being replaced. Code that already holds a
-			// reference to the old instance keeps using its connection; only later reads of
-			// Instance see the new one. The new instance rereads Settings.txt and builds a fresh
+			// The lock is taken on an object that is never replaced, so rebuilds run one at a
+			// time. The old instance's connection is closed; code that still holds a reference
+			// to the old instance opens it again on its next call. Only later reads of Instance
+			// see the new one. The new instance rereads Settings.txt and builds a fresh
 			// connection from its connection string.
-			lock (m_dbmDatabase)
+			lock (m_objRebuildLock)
 				{
+				m_dbmDatabase.CloseDatabaseConnection(false);
 				m_dbmDatabase = new DatabaseManager();
 				}
 			}
@@ -1134,7 +1141,7 @@ namespace HARDMonitor.IO
 				sqlcommandInsertComputerInformation.ExecuteNonQuery();
 				sqlcommandInsertComputerInformation.Dispose();
 				}
-			catch(Exception){}
+			catch(Exception exc){SingleLogger.singleLogger.Log("HARDMonitor Service SQL Manager", exc.Message, Logger.Logger.Name(Logger.Logger.Severity.Warning));}
 			}
 		#endregion
 
