@@ -117,10 +117,10 @@ namespace HARDMonitor
 			}
 			catch (Exception exceptionError)
 			{
-				// A failed conversion or settings access lands here; the timer still starts with
-				// whatever fields were set.
-				MessageBox.Show("Start the HARDMonitor Service from the settings client.", 
-					"Initialization Data Incomplete", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				// A failed conversion or settings access lands here and is logged, since a service
+				// shows no dialog; the timer still starts with whatever fields were set.
+				IO.Logger.SingleLogger.singleLogger.Log("HARDMonitor Service", "Initialization Data Incomplete. Start the HARDMonitor Service from the settings client.",
+					IO.Logger.Logger.Name(IO.Logger.Logger.Severity.Error));
 			}
 			this.m_timerInitializer.Start();
 		}

@@ -20,7 +20,6 @@ namespace HARDMonitor
         #region Constructors
         public Scheduler(double tickInterval, double rescanInterval, bool keepDatabaseConnectionAfterLogJob, bool deleteLogTables)
         {
-            this.keepDatabaseConnection = keepDatabaseConnectionAfterLogJob;
             // A nonzero interval creates and starts the rescan timer immediately, during
             // construction.
             this.UnreachedComputersRescanInterval = rescanInterval;
@@ -31,6 +30,7 @@ namespace HARDMonitor
             this.m_wmiRepository = new WMIRepository();
             this.m_timerJobScheduler = new System.Timers.Timer(tickInterval);
             this.Initialize();
+            this.keepDatabaseConnection = keepDatabaseConnectionAfterLogJob;
         }
 
         #endregion
@@ -39,8 +39,7 @@ namespace HARDMonitor
         protected virtual void Initialize()
         {
             this.m_boolIsCollectorRunning = false;
-            // Runs after the constructor's assignment, so keepDatabaseConnection is false after
-            // construction unless the public field is set later.
+            // The constructor sets keepDatabaseConnection from its argument after this.
             this.keepDatabaseConnection = false;
 
             if (this.m_timerJobScheduler != null)

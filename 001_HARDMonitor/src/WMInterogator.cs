@@ -33,8 +33,12 @@ namespace HARDMonitor
                 // FormatException.
                 tempExactTime = operatingSystemInstance["LocalDateTime"].ToString();
                 exactTime = tempExactTime.Substring(0, tempExactTime.IndexOf('.'));
+                operatingSystemInstance.Dispose();
                 break;
             }
+
+            operatingSystemCollection.Dispose();
+            logicalDeviceClass.Dispose();
 
             return DateTime.ParseExact(exactTime, "yyyyMMddHHmmss", null);
         }
@@ -94,6 +98,12 @@ namespace HARDMonitor
 
                     try
                     {
+                        // The previous component's object is released before the next is read.
+                        if (tempObject != null)
+                        {
+                            tempObject.Dispose();
+                        }
+
                         // Each instance read gives up after 20 seconds.
                         tempObject = new ManagementObject(connectedScope, new ManagementPath(componentManager.ComponentInstancePath), new ObjectGetOptions(null, new TimeSpan(0, 0, 20), false));
 

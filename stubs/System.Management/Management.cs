@@ -105,7 +105,7 @@ namespace System.Management
         public void Dispose() { }
     }
 
-    public class ManagementClass
+    public class ManagementClass : IDisposable
     {
         private readonly ManagementScope m_scope;
         private readonly string m_className;
@@ -130,9 +130,10 @@ namespace System.Management
                 instances.Add(new ManagementObject(m_scope, new ManagementPath("Win32_OperatingSystem=@"), null));
             return new ManagementObjectCollection(instances);
         }
+        public void Dispose() { }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> m_objects;
 
@@ -145,5 +146,7 @@ namespace System.Management
         {
             return m_objects.GetEnumerator();
         }
+
+        public void Dispose() { }
     }
 }

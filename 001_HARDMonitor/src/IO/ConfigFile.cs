@@ -60,9 +60,11 @@ namespace HARDMonitor.IO
         {
             string connectionString = null;
 
+            StreamReader strm = null;
+
             try
             {
-                StreamReader strm = new StreamReader( ConfigurationFile );
+                strm = new StreamReader( ConfigurationFile );
 
                 while ( !strm.EndOfStream )
                 {
@@ -84,6 +86,11 @@ namespace HARDMonitor.IO
             catch ( Exception )
             {
                 //Ignored
+            }
+            finally
+            {
+                // Closes the file also when a value can't be read.
+                if ( strm != null ) strm.Close();
             }
 
             return connectionString;
@@ -119,9 +126,11 @@ namespace HARDMonitor.IO
         {
             int logInterval = 0;
 
+            StreamReader strm = null;
+
             try
             {
-                StreamReader strm = new StreamReader( ConfigurationFile );
+                strm = new StreamReader( ConfigurationFile );
 
                 while ( !strm.EndOfStream )
                 {
@@ -143,6 +152,11 @@ namespace HARDMonitor.IO
             catch ( Exception )
             {
                 //Ignored
+            }
+            finally
+            {
+                // Closes the file also when a value can't be read.
+                if ( strm != null ) strm.Close();
             }
 
             return logInterval;
@@ -178,9 +192,11 @@ namespace HARDMonitor.IO
         {
             int rescanInterval = 0;
 
+            StreamReader strm = null;
+
             try
             {
-                StreamReader strm = new StreamReader( ConfigurationFile );
+                strm = new StreamReader( ConfigurationFile );
 
                 while ( !strm.EndOfStream )
                 {
@@ -202,6 +218,11 @@ namespace HARDMonitor.IO
             catch ( Exception )
             {
                 //Ignored
+            }
+            finally
+            {
+                // Closes the file also when a value can't be read.
+                if ( strm != null ) strm.Close();
             }
 
             return rescanInterval;
@@ -237,9 +258,11 @@ namespace HARDMonitor.IO
         {
             bool keepDatabaseConnection = true;
 
+            StreamReader strm = null;
+
             try
             {
-                StreamReader strm = new StreamReader( ConfigurationFile );
+                strm = new StreamReader( ConfigurationFile );
 
                 while ( !strm.EndOfStream )
                 {
@@ -261,6 +284,11 @@ namespace HARDMonitor.IO
             catch ( Exception )
             {
                 //Ignored
+            }
+            finally
+            {
+                // Closes the file also when a value can't be read.
+                if ( strm != null ) strm.Close();
             }
 
             return keepDatabaseConnection;
