@@ -265,7 +265,6 @@ namespace HARDMonitor
 
             for (int i = 0; i < m_computerRepository.Count; i++)
             {
-
                 Collector m_collectorDelegate = null;
                 m_collectorDelegate = new Collector(((WMInterogator)m_computerRepository[i]).CollectData);
 

@@ -130,6 +130,7 @@ namespace System.Management
                 instances.Add(new ManagementObject(m_scope, new ManagementPath("Win32_OperatingSystem=@"), null));
             return new ManagementObjectCollection(instances);
         }
+
         public void Dispose() { }
     }
 
