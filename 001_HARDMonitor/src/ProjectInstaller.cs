@@ -8,8 +8,8 @@ namespace HARDMonitor
     public class ProjectInstaller : Installer
 	{
 		private System.ComponentModel.IContainer components;
-		private ServiceInstaller serviceInstallerDemoProj;
-		private ServiceProcessInstaller serviceProcessInstallerDemoProj;
+		private ServiceInstaller serviceInstaller;
+		private ServiceProcessInstaller serviceProcessInstaller;
 
 		protected override void Dispose(bool disposing)
 		{
@@ -27,21 +27,21 @@ namespace HARDMonitor
 		private void InitializeComponent()
 		{
 			//					   
-			// serviceProcessInstallerDemoProj
+			// serviceProcessInstaller
 			//					   
-			this.serviceProcessInstallerDemoProj = new ServiceProcessInstaller();
-			this.serviceProcessInstallerDemoProj.Account = ServiceAccount.LocalSystem;
-			this.serviceProcessInstallerDemoProj.Password = null;
-			this.serviceProcessInstallerDemoProj.Username = null;
+			this.serviceProcessInstaller = new ServiceProcessInstaller();
+			this.serviceProcessInstaller.Account = ServiceAccount.LocalSystem;
+			this.serviceProcessInstaller.Password = null;
+			this.serviceProcessInstaller.Username = null;
 			// 
-			// serviceInstallerDemoProj
+			// serviceInstaller
 			// 
-			this.serviceInstallerDemoProj = new ServiceInstaller();
-			this.serviceInstallerDemoProj.Description = "Logs remote computer information into a local database.";
-			this.serviceInstallerDemoProj.DisplayName = "HARDMonitor Service";
-			this.serviceInstallerDemoProj.ServiceName = "HARDMonitor Service";
-			this.serviceInstallerDemoProj.StartType = ServiceStartMode.Automatic;
-			Installers.AddRange(new Installer[] {this.serviceProcessInstallerDemoProj, this.serviceInstallerDemoProj});
+			this.serviceInstaller = new ServiceInstaller();
+			this.serviceInstaller.Description = "Logs remote computer information into a local database.";
+			this.serviceInstaller.DisplayName = "HARDMonitor Service";
+			this.serviceInstaller.ServiceName = "HARDMonitor Service";
+			this.serviceInstaller.StartType = ServiceStartMode.Automatic;
+			Installers.AddRange(new Installer[] {this.serviceProcessInstaller, this.serviceInstaller});
 		}
 		public ProjectInstaller()
 		{

@@ -265,10 +265,9 @@ namespace HARDMonitor
 
             for (int i = 0; i < m_computerRepository.Count; i++)
             {
-                Collector m_collectorDelegate = null;
-                m_collectorDelegate = new Collector(((WMInterogator)m_computerRepository[i]).CollectData);
+                Collector collectorDelegate = new Collector(((WMInterogator)m_computerRepository[i]).CollectData);
 
-                m_collectorDelegate.BeginInvoke(
+                collectorDelegate.BeginInvoke(
                     collectedDataBuffer,
                     delegate(IAsyncResult result)
                     {
@@ -276,7 +275,7 @@ namespace HARDMonitor
                         // the service goes on.
                         try
                         {
-                            m_collectorDelegate.EndInvoke(result);
+                            collectorDelegate.EndInvoke(result);
                         }
                         catch (Exception ex)
                         {

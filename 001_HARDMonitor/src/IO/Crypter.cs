@@ -14,14 +14,14 @@ namespace HARDMonitor.IO
         
         public static byte[] Encrypt(byte[] inputData, byte[] Key, byte[] IV)
         {
-            MemoryStream m_stream = new MemoryStream();
+            MemoryStream memoryStream = new MemoryStream();
             Rijndael alg = Rijndael.Create();
             alg.Key = Key;
             alg.IV = IV;
-            CryptoStream cs = new CryptoStream(m_stream, alg.CreateEncryptor(), CryptoStreamMode.Write);
+            CryptoStream cs = new CryptoStream(memoryStream, alg.CreateEncryptor(), CryptoStreamMode.Write);
             cs.Write(inputData, 0, inputData.Length);
             cs.Close();
-            byte[] encryptedData = m_stream.ToArray();
+            byte[] encryptedData = memoryStream.ToArray();
             return encryptedData;
         }
 
@@ -38,14 +38,14 @@ namespace HARDMonitor.IO
 
         public static byte[] Decrypt(byte[] cipherData,byte[] Key, byte[] IV)
         {
-            MemoryStream m_stream = new MemoryStream();
+            MemoryStream memoryStream = new MemoryStream();
             Rijndael alg = Rijndael.Create();
             alg.Key = Key;
             alg.IV = IV;
-            CryptoStream cs = new CryptoStream(m_stream, alg.CreateDecryptor(), CryptoStreamMode.Write);
+            CryptoStream cs = new CryptoStream(memoryStream, alg.CreateDecryptor(), CryptoStreamMode.Write);
             cs.Write(cipherData, 0, cipherData.Length);
             cs.Close();
-            byte[] decryptedData = m_stream.ToArray();
+            byte[] decryptedData = memoryStream.ToArray();
             return decryptedData;
         }
         

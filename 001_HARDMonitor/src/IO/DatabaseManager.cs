@@ -1426,11 +1426,11 @@ namespace HARDMonitor.IO
 		/// <summary>
 		/// Returns all Components per specific OperationID and specific ComputerDatabaseID from the the passed DataTable.
 		/// </summary>
-		/// <param name="m_intComputerDatabaseID">Database ID of a computer as int.</param>
-		/// <param name="m_dtLogSettingsDataTable">OperationID's as DataTable.</param>
+		/// <param name="intComputerDatabaseID">Database ID of a computer as int.</param>
+		/// <param name="dtLogSettingsDataTable">OperationID's as DataTable.</param>
 		/// <param name="i">Integer point to the position of the operation id within the passed DataTable.</param>
 		/// <returns>Needed ComponentManagers  as DataTable</returns>
-		private DataTable GetComponentManagerForOperationID(int m_intComputerDatabaseID, DataTable m_dtLogSettingsDataTable, int i)
+		private DataTable GetComponentManagerForOperationID(int intComputerDatabaseID, DataTable dtLogSettingsDataTable, int i)
 			{
 			try
 				{
@@ -1439,8 +1439,8 @@ namespace HARDMonitor.IO
 				sqlcommandComponentManager.CommandType = CommandType.StoredProcedure;
 				// The operation type is read from row i of the operations table, so i must lie
 				// within its rows. An out-of-range index throws and gives null.
-				sqlcommandComponentManager.Parameters.AddWithValue("@OperationID", m_dtLogSettingsDataTable.Rows[i]["OperationTypeID"]);
-				sqlcommandComponentManager.Parameters.AddWithValue("@CompID", m_intComputerDatabaseID);
+				sqlcommandComponentManager.Parameters.AddWithValue("@OperationID", dtLogSettingsDataTable.Rows[i]["OperationTypeID"]);
+				sqlcommandComponentManager.Parameters.AddWithValue("@CompID", intComputerDatabaseID);
 
 				// Gets the hits for the per ComputerName passed OperationID and ComputerDatabseID
 				DataTable dtComponentManagerData = new DataTable();
@@ -1457,17 +1457,17 @@ namespace HARDMonitor.IO
 		/// <summary>
 		/// Returns the FormulaManager data for a specific OperationID from the the passed DataTable.
 		/// </summary>
-		/// <param name="m_dtLogSettingsDataTable">OperationID's as DataTable.</param>
+		/// <param name="dtLogSettingsDataTable">OperationID's as DataTable.</param>
 		/// <param name="i">Integer point to the position of the operation id within the passed DataTable.</param>
 		/// <returns>Needed FormulaManager data as DataTable</returns>
-		private DataTable GetFormulaManagerForOperationID(DataTable m_dtLogSettingsDataTable, int i)
+		private DataTable GetFormulaManagerForOperationID(DataTable dtLogSettingsDataTable, int i)
 			{
 			try
 				{
 				// Invoke SQL Function to get The FormulaManager Parameters
 				SqlCommand sqlcommandGetFormulaManager = new SqlCommand("GetFormulaManagerForOperationID", m_sqlconnDataBaseConnection);
 				sqlcommandGetFormulaManager.CommandType = CommandType.StoredProcedure;
-				sqlcommandGetFormulaManager.Parameters.AddWithValue("@OperationID", m_dtLogSettingsDataTable.Rows[i]["OperationTypeID"]);
+				sqlcommandGetFormulaManager.Parameters.AddWithValue("@OperationID", dtLogSettingsDataTable.Rows[i]["OperationTypeID"]);
 
 				// Gets the FormulaManager for the Operation
 				DataTable dtFormulaManager = new DataTable();

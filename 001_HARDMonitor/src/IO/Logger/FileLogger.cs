@@ -13,9 +13,9 @@ namespace HARDMonitor.IO.Logger
         /// <summary>
         /// Initializes a new instance of the FileLogger class.
         /// </summary>
-        public FileLogger(string m_strName)
+        public FileLogger(string fileName)
         {
-            this.m_strFileName = m_strName;
+            this.m_strFileName = fileName;
         }
 
         /// <summary>
@@ -76,15 +76,15 @@ namespace HARDMonitor.IO.Logger
         /// <summary>
         /// Saves the log entry record to a log file.
         /// </summary>
-        /// <param name="m_Record">A LoggerRecord instance representing the Log entry.</param>  
-        protected override void SaveLog(LoggerRecord m_Record)
+        /// <param name="record">A LoggerRecord instance representing the Log entry.</param>  
+        protected override void SaveLog(LoggerRecord record)
         {
            try
             {
                 // One line per record: level, time, client and message joined by Separator,
                 // written as UTF-16. Write failures are dropped so the logger thread keeps
                 // running.
-                File.AppendAllText(m_strFileName, m_Record.Level + Separator + m_Record.Date + Separator + m_Record.Client + Separator + m_Record.Message + Environment.NewLine, Encoding.Unicode);
+                File.AppendAllText(m_strFileName, record.Level + Separator + record.Date + Separator + record.Client + Separator + record.Message + Environment.NewLine, Encoding.Unicode);
             }
             catch (Exception)
             {

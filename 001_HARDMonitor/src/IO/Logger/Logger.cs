@@ -81,11 +81,11 @@ namespace HARDMonitor.IO.Logger
         {
             #region Constructor
 
-            public LoggerRecord(string m_level, string m_strClient, string m_strMessage)
+            public LoggerRecord(string level, string client, string message)
             {
-                this.m_level = m_level;
-                this.m_strClient = m_strClient;
-                this.m_strMessage = m_strMessage;
+                this.m_level = level;
+                this.m_strClient = client;
+                this.m_strMessage = message;
             }
             #endregion
 
@@ -131,11 +131,11 @@ namespace HARDMonitor.IO.Logger
         {
             Queue<LoggerRecord> m_MsgQueue = new Queue<LoggerRecord>();
 
-            internal void AddMsg(LoggerRecord m_LogRecord)
+            internal void AddMsg(LoggerRecord logRecord)
             {
                 lock (m_MsgQueue)
                 {
-                    m_MsgQueue.Enqueue(m_LogRecord);
+                    m_MsgQueue.Enqueue(logRecord);
                     // Wakes one thread waiting in GetMsg. Pulse is only legal while holding the
                     // lock.
                     Monitor.Pulse(m_MsgQueue);
@@ -171,8 +171,8 @@ namespace HARDMonitor.IO.Logger
         /// <summary>
         /// Saves the log entry.
         /// </summary>
-        /// <param name="m_Record">An LogerRecord instance representing the Log entry.</param>
-        protected abstract void SaveLog(LoggerRecord m_Record);
+        /// <param name="record">An LogerRecord instance representing the Log entry.</param>
+        protected abstract void SaveLog(LoggerRecord record);
 
         #endregion
 
@@ -181,24 +181,23 @@ namespace HARDMonitor.IO.Logger
         /// <summary>
         /// Logs an Exception object resulted in a catch block.
         /// </summary>
-        /// <param name="m_strClient">The location where the event happened.</param>
-        /// <param name="m_exception">The exception whose message is logged.</param>
-        public void Log(string m_strClient, Exception m_exception, string m_level)
+        /// <param name="client">The location where the event happened.</param>
+        /// <param name="exception">The exception whose message is logged.</param>
+        public void Log(string client, Exception exception, string level)
         {
-            Log(m_strClient, m_exception.Message, m_level);
+            Log(client, exception.Message, level);
         }
 
         /// <summary>
         /// Logs a string event.
         /// </summary>
-        /// <param name="m_strClient">The location where the event happened.</param>
-        /// <param name="m_strMessage">The event message.</param>
-        public void Log(string m_strClient, string m_strMessage, string m_level)
+        /// <param name="client">The location where the event happened.</param>
+        /// <param name="message">The event message.</param>
+        public void Log(string client, string message, string level)
         {
             // Only enqueues. The file write happens later on the logger thread, so callers never
             // block on disk I/O.
-            LoggerRecord m_rcdTemp = new LoggerRecord(m_level, m_strClient, m_strMessage);
-            Buffer.AddMsg(m_rcdTemp);
+            Buffer.AddMsg(new LoggerRecord(level, client, message));
         }
 
         /// <summary>
@@ -233,13 +232,13 @@ namespace HARDMonitor.IO.Logger
         /// </summary>
         public string Separator
         {
-            get { return _SEPAPARATOR_; }
-            set { _SEPAPARATOR_ = value; }
+            get { return _SEPARATOR_; }
+            set { _SEPARATOR_ = value; }
         }
         #endregion
 
         #region Private 
-        private string _SEPAPARATOR_ = ", ";
+        private string _SEPARATOR_ = ", ";
         private Thread m_LoggerThread;
         #endregion
 
