@@ -78,15 +78,15 @@ namespace HARDMonitor
         {
             //Inialize elements of info.
             try { m_strComputerIdentificator = infoTable[1].ToString(); }
-            catch (Exception ex) { }
+            catch (Exception) { }
             try { m_strDomain = infoTable[2].ToString(); }
-            catch (Exception ex) { }
+            catch (Exception) { }
             try { m_strUsername = infoTable[3].ToString(); }
-            catch (Exception ex) { }
+            catch (Exception) { }
             try { m_strPassword = infoTable[4].ToString(); }
-            catch (Exception ex) { }
+            catch (Exception) { }
             try { m_authenticationProtocol = Convert.ToBoolean(infoTable[5].ToString()) ? AuthenticationProtocol.NTLM : AuthenticationProtocol.Kerberos; }
-            catch (Exception ex) { }
+            catch (Exception) { }
 
         }
 

@@ -115,7 +115,7 @@ namespace HARDMonitor
 				this.m_boolKeepDatabaseConnection = DatabaseManager.Instance.configFile.KeepDatabaseConnection;
 			}
 			}
-			catch (Exception exceptionError)
+			catch (Exception)
 			{
 				// A failed conversion or settings access lands here and is logged, since a service
 				// shows no dialog; the timer still starts with whatever fields were set.

@@ -47,7 +47,7 @@ namespace HARDMonitor
         {
             isWritingPending = true;
 
-            if (System.Threading.Monitor.TryEnter(SyncRoot, -1))
+            if (System.Threading.Monitor.TryEnter(SyncRoot, System.Threading.Timeout.Infinite))
             {
                 m_tQueue.Enqueue(newObject);       //inserts the new element into the queue
 
@@ -65,7 +65,7 @@ namespace HARDMonitor
         {
             isWritingPending = true;
 
-            if (System.Threading.Monitor.TryEnter(SyncRoot, -1))
+            if (System.Threading.Monitor.TryEnter(SyncRoot, System.Threading.Timeout.Infinite))
             {
                 foreach (T obj in objectArray)
                     m_tQueue.Enqueue(obj);       //inserts the new element into the queue
@@ -85,7 +85,7 @@ namespace HARDMonitor
 
             firstObject = default(T);       //returns a null value due to default(T)
 
-            if (System.Threading.Monitor.TryEnter(SyncRoot, -1))
+            if (System.Threading.Monitor.TryEnter(SyncRoot, System.Threading.Timeout.Infinite))
             {
                 try
                 {
@@ -116,7 +116,7 @@ namespace HARDMonitor
         /// <returns>An array of the objects currently queued.</returns>
         public T[] ToArray()
         {
-            if (System.Threading.Monitor.TryEnter(SyncRoot, -1))
+            if (System.Threading.Monitor.TryEnter(SyncRoot, System.Threading.Timeout.Infinite))
             {
                 T[] queuedObjects = m_tQueue.ToArray();
 
@@ -137,7 +137,7 @@ namespace HARDMonitor
             {
                 int count = 0;
 
-                if (System.Threading.Monitor.TryEnter(SyncRoot, -1))
+                if (System.Threading.Monitor.TryEnter(SyncRoot, System.Threading.Timeout.Infinite))
                 {
                     count = m_tQueue.Count;     //test to determine the size of the queue
 

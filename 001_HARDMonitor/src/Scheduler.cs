@@ -130,7 +130,7 @@ namespace HARDMonitor
             }
 
             // Resetting the flag restricts table deletion to the first call.
-            this.m_boolDeleteLogTables = false;;
+            this.m_boolDeleteLogTables = false;
 
             return (MonitorSettings[])monitorSettingsList.ToArray(typeof(MonitorSettings));
         }

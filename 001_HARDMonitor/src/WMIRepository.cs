@@ -132,7 +132,7 @@ namespace HARDMonitor
                 ((ConnectorAsyncState)connectorAsyncState).managementScope.Connect();
                 if (((ConnectorAsyncState)connectorAsyncState).managementScope.IsConnected)
                 {
-                    if (Monitor.TryEnter(m_computerRepository.SyncRoot, -1))
+                    if (Monitor.TryEnter(m_computerRepository.SyncRoot, Timeout.Infinite))
                     {
                         m_computerRepository.Add(new WMInterogator(((ConnectorAsyncState)connectorAsyncState).managementScope, ((ConnectorAsyncState)connectorAsyncState).monitorSettings.logSettings));
 
@@ -149,10 +149,10 @@ namespace HARDMonitor
                     }
                 }
             }
-            catch (ManagementException ex) { }
-            catch (UnauthorizedAccessException ex) { }
-            catch (System.Runtime.InteropServices.COMException ex) { }
-            catch (InvalidCastException ex) { }
+            catch (ManagementException) { }
+            catch (UnauthorizedAccessException) { }
+            catch (System.Runtime.InteropServices.COMException) { }
+            catch (InvalidCastException) { }
 
             if (isConnectionFailure && m_boolBuildUnresolvedRepository && !m_pendingMonitorSettings.Contains(((ConnectorAsyncState)connectorAsyncState).monitorSettings))
                 m_pendingMonitorSettings.Add(((ConnectorAsyncState)connectorAsyncState).monitorSettings);
@@ -220,7 +220,7 @@ namespace HARDMonitor
         {
             if (!m_boolUnresolvedComputersScannerRunning)
             {
-                if (Monitor.TryEnter(m_pendingMonitorSettings.SyncRoot, -1))
+                if (Monitor.TryEnter(m_pendingMonitorSettings.SyncRoot, Timeout.Infinite))
                 {
                     if (m_pendingMonitorSettings.Count != 0)
                     {

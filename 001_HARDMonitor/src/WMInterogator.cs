@@ -113,7 +113,7 @@ namespace HARDMonitor
                             values[requiredPropertiesCount] = tempObject[logSettings.FormulaManagerObject.RequiredProperties[requiredPropertiesCount]];
                         }
 
-                        propertyValuePairCollection.Add(new PropertyValuePair(componentManager.StorageColumnName, (object)(Cooker.Cook(componentManager.GetCompleteFormula(values, logSettings.FormulaManagerObject)))));
+                        propertyValuePairCollection.Add(new PropertyValuePair(componentManager.StorageColumnName, Cooker.Cook(componentManager.GetCompleteFormula(values, logSettings.FormulaManagerObject))));
                     }
                     catch (Exception ex)
                     {

@@ -21,8 +21,7 @@ namespace HARDMonitor.IO
             CryptoStream cs = new CryptoStream(memoryStream, alg.CreateEncryptor(), CryptoStreamMode.Write);
             cs.Write(inputData, 0, inputData.Length);
             cs.Close();
-            byte[] encryptedData = memoryStream.ToArray();
-            return encryptedData;
+            return memoryStream.ToArray();
         }
 
 
@@ -45,8 +44,7 @@ namespace HARDMonitor.IO
             CryptoStream cs = new CryptoStream(memoryStream, alg.CreateDecryptor(), CryptoStreamMode.Write);
             cs.Write(cipherData, 0, cipherData.Length);
             cs.Close();
-            byte[] decryptedData = memoryStream.ToArray();
-            return decryptedData;
+            return memoryStream.ToArray();
         }
         
 

@@ -61,7 +61,7 @@ namespace HARDMonitor.IO
 			try
 				{
 				// initialize the config file
-				string strLocation	= Assembly.GetExecutingAssembly().Location.ToString();
+				string strLocation	= Assembly.GetExecutingAssembly().Location;
 				       // Cuts the executable file name but keeps the trailing backslash, so
 				       // "C:\Svc\HARDMonitorService.exe" becomes "C:\Svc\". Settings.txt is
 				       // therefore always read from the service's own folder, not the working
@@ -1716,7 +1716,7 @@ namespace HARDMonitor.IO
 						paramFormulaWithWQLNames = paramFormulaWithWQLNames.Remove(0, 1);
 
 						sqlcommandPropertyID.Parameters.Clear();
-						sqlcommandPropertyID.Parameters.AddWithValue("@PropertyName", Convert.ToString(paramFormulaWithWQLNames.Substring(0, paramFormulaWithWQLNames.IndexOf('\''))));
+						sqlcommandPropertyID.Parameters.AddWithValue("@PropertyName", paramFormulaWithWQLNames.Substring(0, paramFormulaWithWQLNames.IndexOf('\'')));
 
 						// An unknown property name yields a null scalar, which throws and makes
 						// this method return null. That null is then stored as the formula
