@@ -15,7 +15,7 @@ namespace HardwareInventory
         public OdbcCommand comm;
         public string[] language = new string[100];
         IFormatProvider culture = new CultureInfo("en-US");
-        public OdbcConnectionStringBuilder cnn = new OdbcConnectionStringBuilder(@"Driver={Microsoft Access Driver (*.mdb)};Dbq=" + Application.StartupPath.ToString() + "\\hardinfo.mdb" + ";Uid=admin;Pwd=");
+        public OdbcConnectionStringBuilder cnn = new OdbcConnectionStringBuilder(@"Driver={Microsoft Access Driver (*.mdb)};Dbq=" + Application.StartupPath + "\\hardinfo.mdb" + ";Uid=admin;Pwd=");
         private string parametruLimba;
 
         public HardwareInventory()
@@ -48,8 +48,7 @@ namespace HardwareInventory
         {
             try
             {
-                string file = "";
-                file = Application.StartupPath + "\\" + lang + ".txt";
+                string file = Application.StartupPath + "\\" + lang + ".txt";
                 StreamReader myStreamReader = new StreamReader(file);
                 String Line = "";
                 int i = 0;
@@ -160,9 +159,8 @@ namespace HardwareInventory
                     }
                     else if (radioKeywordsAny.Checked)
                     {
-                        string[] cuvinte = new string[100];
                         char[] delimeter = new char[] { ',', ' ' };
-                        cuvinte = txt_Keywords.Text.Split(delimeter, StringSplitOptions.RemoveEmptyEntries);
+                        string[] cuvinte = txt_Keywords.Text.Split(delimeter, StringSplitOptions.RemoveEmptyEntries);
                         string conditii = "";
                         for (int i = 0; i < cuvinte.Length; i++)
                         {
@@ -187,7 +185,7 @@ namespace HardwareInventory
                     valori.Add("%" + txt_componenName.Text + "%");
                 }
                 string query;
-                query = "SELECT a.name as Component, a.workgroup as Workgroup, a.pcName as PC, a.pcLocation as PCLocation, a.manufacturer as Manufacturer, a.category as Category, a.serialNumber as SN, a.ip as IP, a.warranty as Warranty, c.invoice as Invoice, a.notes as Notes, a.expiryDate as ExpiryDate, c.contact as Contact, a.id as id, c.id as InvoiceID FROM Components a, CRFactComp b, Invoices c WHERE a.id=b.idComp and b.idFact=c.id " + filtru.ToString();
+                query = "SELECT a.name as Component, a.workgroup as Workgroup, a.pcName as PC, a.pcLocation as PCLocation, a.manufacturer as Manufacturer, a.category as Category, a.serialNumber as SN, a.ip as IP, a.warranty as Warranty, c.invoice as Invoice, a.notes as Notes, a.expiryDate as ExpiryDate, c.contact as Contact, a.id as id, c.id as InvoiceID FROM Components a, CRFactComp b, Invoices c WHERE a.id=b.idComp and b.idFact=c.id " + filtru;
                 comm = new OdbcCommand(query);
                 foreach (object valoare in valori)
                 {
@@ -310,7 +308,7 @@ namespace HardwareInventory
                 conn.ConnectionString = cnn.ToString();
                 conn.Open();
                 radioKeywords.Checked = true;
-                string localFolder = Application.StartupPath.ToString();
+                string localFolder = Application.StartupPath;
                 if (!Directory.Exists(localFolder + "\\Invoice"))
                 {
                     Directory.CreateDirectory(localFolder + "\\Invoice");
@@ -399,7 +397,7 @@ namespace HardwareInventory
                         command.Parameters.AddWithValue("?", dg_results["id", e.RowIndex].Value.ToString());
                         command.Connection = conn;
                         command.ExecuteNonQuery();
-                        File.Delete(Application.StartupPath.ToString() + "/" + dg_results["Warranty", e.RowIndex].Value.ToString());
+                        File.Delete(Application.StartupPath + "/" + dg_results["Warranty", e.RowIndex].Value.ToString());
                         MessageBox.Show(language[78]);
                     }
                 }

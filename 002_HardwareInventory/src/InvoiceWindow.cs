@@ -88,7 +88,7 @@ namespace HardwareInventory
                     }
                     try
                     {
-                        this.image = new Bitmap(Application.StartupPath.ToString() + this.poza);
+                        this.image = new Bitmap(Application.StartupPath + this.poza);
                         this.pbInvoice.Image = this.image;
                     }
                     catch { }
@@ -188,7 +188,6 @@ namespace HardwareInventory
                 if (ora != "")
                 {
                     string numeFile;
-                    string n_fisier;
                     try
                     {
                         pbInvoice.Image = null;
@@ -199,10 +198,9 @@ namespace HardwareInventory
                     }
                     catch { }
 
-                    numeFile = Application.StartupPath.ToString() + "\\Invoice\\Invoice" + id.ToString() + billFileType.ToString();
+                    numeFile = Application.StartupPath + "\\Invoice\\Invoice" + id.ToString() + billFileType.ToString();
 
-                    n_fisier = ora;
-                    System.IO.File.Copy(n_fisier, numeFile, true);
+                    System.IO.File.Copy(ora, numeFile, true);
                     poza = "/Invoice/Invoice" + id + billFileType;
                     fileTp = billFileType;
                     string poza_origine = billFileType.ToLower();
@@ -233,7 +231,7 @@ namespace HardwareInventory
                         {
                             this.image.Dispose();
                         }
-                        this.image = new Bitmap(Application.StartupPath.ToString() + poza);
+                        this.image = new Bitmap(Application.StartupPath + poza);
                         this.pbInvoice.Image = this.image;
                     }
                 }
@@ -292,7 +290,7 @@ namespace HardwareInventory
         {
             try
             {
-                this.streamToPrint = new StreamReader(Application.StartupPath.ToString() + poza);
+                this.streamToPrint = new StreamReader(Application.StartupPath + poza);
                 try
                 {
                     PrintDocument pd = new PrintDocument();
@@ -333,13 +331,13 @@ namespace HardwareInventory
             {
                 if (fileTp == ".htm" || fileTp == ".html")
                 {
-                    string plik = "file:///" + Application.StartupPath.ToString() + poza.Trim();
+                    string plik = "file:///" + Application.StartupPath + poza.Trim();
 
                     System.Diagnostics.Process.Start(plik);
                 }
                 else
                 {
-                    System.Diagnostics.Process.Start(Application.StartupPath.ToString() + poza.Trim());
+                    System.Diagnostics.Process.Start(Application.StartupPath + poza.Trim());
                 }
             }
             catch { }

@@ -84,7 +84,7 @@ namespace HardwareInventory
                 adap.Fill(ds);
                 dt_W_date.Value = DateTime.Parse(ds.Tables[0].Rows[0].ItemArray[0].ToString());
                 fileTp = ds.Tables[0].Rows[0].ItemArray[1].ToString();
-                showDocument(Application.StartupPath.ToString() + this.poza, fileTp);
+                showDocument(Application.StartupPath + this.poza, fileTp);
             }
             catch
             {
@@ -145,9 +145,9 @@ namespace HardwareInventory
                         this.image = null;
                     }
                     poza = "/Warranty/Warranty" + id + warrantyFileType;
-                    File.Copy(ora, Application.StartupPath.ToString() + poza, true);
+                    File.Copy(ora, Application.StartupPath + poza, true);
                     fileTp = warrantyFileType;
-                    showDocument(Application.StartupPath.ToString() + poza, warrantyFileType);
+                    showDocument(Application.StartupPath + poza, warrantyFileType);
                 }
                 MessageBox.Show(languages[41]);
             }
@@ -188,7 +188,7 @@ namespace HardwareInventory
         {
             try
             {
-                System.Diagnostics.Process.Start(Path.GetFullPath(Application.StartupPath.ToString() + poza.Trim()));
+                System.Diagnostics.Process.Start(Path.GetFullPath(Application.StartupPath + poza.Trim()));
             }
             catch { }
         }
