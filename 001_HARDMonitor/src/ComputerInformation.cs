@@ -71,7 +71,7 @@ namespace HARDMonitor
         ///     [2] Domain
         ///     [3] Username
         ///     [4] Password
-        ///     [5] Handharder Authentication Protocol (the BIT column: True for NTLM, False for Kerberos)
+        ///     [5] Handshake Authentication Protocol (the BIT column: True for NTLM, False for Kerberos)
         ///     [6] Unused - 
         /// </param>
         public ComputerInformation(System.Data.DataRow infoTable)
@@ -104,7 +104,7 @@ namespace HARDMonitor
         #region Properties
 
         /// <summary>
-        /// The handharder authentication protocol to be used.
+        /// The handshake authentication protocol to be used.
         /// </summary>
         public AuthenticationProtocol HandshakeAuthenticationProtocol
         {
