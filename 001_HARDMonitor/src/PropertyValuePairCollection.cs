@@ -11,7 +11,7 @@ namespace HARDMonitor
 			Initialize();
 		}
 		
-		protected void Initialize()
+		private void Initialize()
 		{
 			index = -1;
 		}
