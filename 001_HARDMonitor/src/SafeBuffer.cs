@@ -12,7 +12,6 @@ namespace HARDMonitor
         #region Private instances
 
         private Queue<T> m_tQueue;
-        internal bool isWritingPending;
 
         #endregion
 
@@ -32,8 +31,6 @@ namespace HARDMonitor
         public SafeBuffer()
         {
             m_tQueue = new Queue<T>();
-
-            isWritingPending = false;
         }
 
 
@@ -45,8 +42,6 @@ namespace HARDMonitor
         /// <param name="newObject">Element to be throughn within the buffer.</param>
         public void Add(T newObject)
         {
-            isWritingPending = true;
-
             if (System.Threading.Monitor.TryEnter(SyncRoot, System.Threading.Timeout.Infinite))
             {
                 m_tQueue.Enqueue(newObject);       //inserts the new element into the queue
@@ -63,8 +58,6 @@ namespace HARDMonitor
         /// <param name="objectArray">An array of elements to be added to the buffer.</param>
         public void AddRange(T[] objectArray)
         {
-            isWritingPending = true;
-
             if (System.Threading.Monitor.TryEnter(SyncRoot, System.Threading.Timeout.Infinite))
             {
                 foreach (T obj in objectArray)
@@ -94,8 +87,6 @@ namespace HARDMonitor
                         System.Threading.Monitor.Wait(SyncRoot);        //nothing to dequeue, so wait untill something's available
                         System.Threading.Monitor.PulseAll(SyncRoot);    //Make sure everyone waiting continues
                     }
-
-                    isWritingPending = false;
 
                     firstObject = m_tQueue.Dequeue();       //just as it says
 

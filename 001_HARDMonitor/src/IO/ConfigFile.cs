@@ -80,8 +80,6 @@ namespace HARDMonitor.IO
                                 break;
                             }
                 }
-
-                strm.Close();
             }
             catch ( Exception )
             {
@@ -146,8 +144,6 @@ namespace HARDMonitor.IO
                                 break;
                             }
                 }
-
-                strm.Close();
             }
             catch ( Exception )
             {
@@ -212,8 +208,6 @@ namespace HARDMonitor.IO
                                 break;
                             }
                 }
-
-                strm.Close();
             }
             catch ( Exception )
             {
@@ -278,8 +272,6 @@ namespace HARDMonitor.IO
                                 break;
                             }
                 }
-
-                strm.Close();
             }
             catch ( Exception )
             {
